@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class AIMovementTrigger : MonoBehaviour {
+
+    public void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "NPC")
+        {
+            other.GetComponent<AIController>().StepEnd(AIController.Step.EStepType.Move);
+            other.GetComponent<Animator>().SetBool("Walk", false);
+        }
+    }
+}

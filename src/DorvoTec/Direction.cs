@@ -1,0 +1,10 @@
+namespace DorvoTec
+{
+	public enum Direction
+	{
+		Right,
+		Left,
+		Up,
+		Down
+	}
+}

@@ -1,0 +1,142 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HPindicatorAndDie : MonoBehaviour
+{
+	[SerializeField]
+	private Image hpImg;
+
+	[SerializeField]
+	private Image hpImgHummer;
+
+	[SerializeField]
+	private Image hpImgIcon;
+
+	[SerializeField]
+	private Animator damageBloodAnimator;
+
+	[SerializeField]
+	private AnimSolider animSolider;
+
+	[SerializeField]
+	private GameObject[] bloods;
+
+	[SerializeField]
+	[Space(10f)]
+	private float speedRecovery;
+
+	[SerializeField]
+	[Range(1f, 300f)]
+	private int maxHpPlayer;
+
+	[SerializeField]
+	[Range(1f, 1000f)]
+	private int maxHpHammer;
+
+	[SerializeField]
+	private ParticleSystem carDamageParticles;
+
+	[SerializeField]
+	private AudioClip playerDamage;
+
+	[SerializeField]
+	private AudioClip carDead;
+
+	[SerializeField]
+	private AudioClip[] carDamage;
+
+	private float hp;
+
+	private float hpHammer;
+
+	private bool inHammer;
+
+	private Color hideColor = new Color(0f, 1f, 0f, 0.3f);
+
+	private Coroutine indicator;
+
+	private Coroutine indicatorRecovery;
+
+	private AudioSource aSource;
+
+	private void Start()
+	{
+		Time.timeScale = 1f;
+		hp = maxHpPlayer;
+		hpHammer = maxHpHammer;
+		aSource = base.gameObject.AddComponent<AudioSource>();
+		StartCoroutine(IErecoveryIndicator());
+	}
+
+	public bool IsDead()
+	{
+		return hp == 0f || hpHammer == 0f;
+	}
+
+	public void Damage(int damagePower, bool toHammer = false)
+	{
+		if (IsDead())
+		{
+			return;
+		}
+		if (toHammer || inHammer)
+		{
+			aSource.PlayOneShot(carDamage[Random.Range(0, carDamage.Length)]);
+			hpHammer = Mathf.Clamp(hpHammer - (float)damagePower, 0f, maxHpHammer);
+			hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+			if (hpImgHummer.fillAmount < 0.2f)
+			{
+				carDamageParticles.Play();
+			}
+			if (hpHammer == 0f)
+			{
+				animSolider.SetDead(true);
+				animSolider.CarDead(false);
+				aSource.PlayOneShot(carDead);
+			}
+		}
+		else
+		{
+			aSource.PlayOneShot(playerDamage);
+			GameObject gameObject = Object.Instantiate(bloods[Random.Range(0, bloods.Length)]);
+			gameObject.transform.SetParent(animSolider.transform);
+			gameObject.transform.localPosition = new Vector3(0.03f, 0.2f, 0f);
+			gameObject.transform.localRotation = Quaternion.Euler(0f, Random.Range(180, 360), 0f);
+			gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			Object.Destroy(gameObject, 2f);
+			damageBloodAnimator.SetTrigger("Damage");
+			hp = Mathf.Clamp(hp - (float)damagePower * 1.5f, 0f, maxHpPlayer);
+			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			if (hp == 0f)
+			{
+				animSolider.SetDead(true);
+				StopAllCoroutines();
+				return;
+			}
+			animSolider.Damage();
+		}
+	}
+
+	public void SetHide(bool hide)
+	{
+		inHammer = hide;
+		hpImg.CrossFadeAlpha((!hide) ? 1f : 0.3f, 0.3f, ignoreTimeScale: true);
+		hpImgIcon.CrossFadeColor((!hide) ? Color.white : hideColor, 0.3f, ignoreTimeScale: true, useAlpha: true);
+		hpImg.transform.localScale = ((!hide) ? Vector3.one : new Vector3(0.9f, 0.9f));
+		hpImgHummer.transform.localScale = ((!hide) ? Vector3.one : new Vector3(1.1f, 1.1f));
+		hpImg.fillAmount = hp / (float)maxHpPlayer;
+		hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+	}
+
+	private IEnumerator IErecoveryIndicator()
+	{
+		while (true)
+		{
+			float num = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
+			hp = Mathf.Clamp(hp + num, 0f, maxHpPlayer);
+			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			yield return new WaitForEndOfFrame();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Menu : MonoBehaviour
+{
+	public void Exit()
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MinigunFireLvl10 : MonoBehaviour 
+{
+    public GameObject fire;
+
+    public void Shoot() 
+    {
+        fire.SetActive(true);
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using I2.Loc;
+
+public class Speaker : MonoBehaviour
+{
+    [SerializeField] private string speakerName;
+    
+    private Animator animator;
+
+    private string n;
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    public string GetName()
+    {
+        if (string.IsNullOrEmpty(n)) {
+            n = ScriptLocalization.Get("Speakers/" + speakerName);
+        }
+        return n;
+    }
+
+    public void Speak(float time)
+    {
+        if (gameObject.activeInHierarchy) {
+            animator.SetBool("Speak", true);
+            StartCoroutine(WaitForStop(time));
+        }
+    }
+
+    private void OnDisable() {
+        StopAllCoroutines();
+    }
+
+    public void Stop()
+    {
+        animator.SetBool("Speak", false);
+    }
+
+    private IEnumerator WaitForStop(float time)
+    {
+        yield return new WaitForSeconds(time - 0.25f);
+        Stop();
+    }
+
+    
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class TitresTrigger : MonoBehaviour
+{
+	private const string ANIM_SHOW_TRIGGER = "Show";
+
+	[SerializeField]
+	private Animator animator;
+
+	[SerializeField]
+	private bool oneShot;
+
+	private void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag("Hero"))
+		{
+			animator.SetTrigger("Show");
+			if (oneShot)
+			{
+				Object.Destroy(base.gameObject);
+			}
+		}
+	}
+}

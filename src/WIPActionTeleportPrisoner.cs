@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class WIPActionTeleportPrisoner : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
