@@ -112,7 +112,7 @@ public class ManagerLvl5Scene1 : ManagedChaseScene
 			}
 			blackPanel.color = fonColor;
 		}
-		CoreManager.LoadLevel(6, 1, reload: true);
+		CoreManager.LoadLevel(6, 1, withComics: true);
 	}
 
 	private void CarIsComingSubtitles()

@@ -84,7 +84,7 @@ public class QTEController : MonoBehaviour
             if (curKey == null)
             {
                 curKey = GetRandomKey();
-                if (InputManager.inputType == InputManager.InputType.PC)
+                if (InputManager.inputType == InputManager.InputType.keyboard)
                 {
                     currentButtonRenderer.sprite = curKey.spritePC;
                 }

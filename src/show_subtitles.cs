@@ -54,7 +54,7 @@ public class show_subtitles : MonoBehaviour
 	{
 		phrase = I2.Loc.ScriptLocalization.Get(phrase);
 
-		if (phrase.Contains("SPAC") && DorvoTec.InputManager.inputType != DorvoTec.InputType.Keyboard)
+		if (phrase.Contains("SPAC") && DorvoTec.InputManager.inputType != DorvoTec.InputManager.InputType.keyboard)
 		{
 			string[] ss = phrase.Split('«');
 			ss[1] = ss[1].Split('»')[1];

@@ -245,7 +245,7 @@ namespace DorvoTec.Scripting
 			if (!exists && onClosedEvent != -1)
 				manager.EventAdd(onClosedEvent);
 			yield return new WaitForSeconds(.5f);
-			autoMovement.SetAutoMovement(value: false);
+			autoMovement.SetAutoMovement(on: false);
 			// On failure the door re-enables so the player can try again; on success it continues
 			// straight into the passage.
 			if (!exists)
@@ -261,7 +261,7 @@ namespace DorvoTec.Scripting
 		private IEnumerator OutDoor()
 		{
 			AutoMovement autoMovement = player.GetComponent<AutoMovement>();
-			autoMovement.SetAutoMovement(value: true);
+			autoMovement.SetAutoMovement(on: true);
 			autoMovement.StopOnAI();
 			isExecutingNow = true;
 			enabled = false;
@@ -338,8 +338,8 @@ namespace DorvoTec.Scripting
 			heroTransform.localScale = scale * Vector3.one;
 			in_door = true;
 			enabled = true;
-			autoMovement.SetAutoMovement(value: false);
-			autoMovement.SetBool("MoveInDoor", value: false);
+			autoMovement.SetAutoMovement(on: false);
+			autoMovement.SetBool("MoveInDoor", b: false);
 			playerRigidbody.constraints = (RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionZ);
 			// The exit event fires only once because show_exit_dialog is then cleared; -1 means no
 			// event.
@@ -360,7 +360,7 @@ namespace DorvoTec.Scripting
 		private IEnumerator InDoor()
 		{
 			AutoMovement autoMovement = player.GetComponent<AutoMovement>();
-			autoMovement.SetAutoMovement(value: true);
+			autoMovement.SetAutoMovement(on: true);
 			autoMovement.StopOnAI();
 			isExecutingNow = true;
 			enabled = false;
@@ -385,7 +385,7 @@ namespace DorvoTec.Scripting
 				yield return new WaitForEndOfFrame();
 			}
 			while (!autoMovement.IsTurnedUp());
-			autoMovement.SetBool("MoveInDoor", value: true);
+			autoMovement.SetBool("MoveInDoor", b: true);
 			playerRigidbody.constraints = (RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionX);
 			
 			autoMovement.MoveOnAI(false);
@@ -434,8 +434,8 @@ namespace DorvoTec.Scripting
 			wall_hide.color = colorWall;
 			float scale = scale_out_door - scale_in_door;
 			playerTransform.localScale = scale * Vector3.one;
-			autoMovement.SetAutoMovement(value: false);
-			autoMovement.SetBool("MoveInDoor", value: false);
+			autoMovement.SetAutoMovement(on: false);
+			autoMovement.SetBool("MoveInDoor", b: false);
 			playerRigidbody.constraints = (RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionZ);
 			// in_door false marks the player as on the pos_in_door side, so icon_out is offered
 			// next.

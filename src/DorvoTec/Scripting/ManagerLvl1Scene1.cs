@@ -52,7 +52,7 @@ namespace DorvoTec.Scripting
 				break;
 			case 22:
 				Object.Destroy(stairs);
-				hero.GetComponent<MovementController>().SetOnStairs(onStairs: false, useStairsInRig: true);
+				hero.GetComponent<MovementController>().SetOnStairs(stairs: false, rtl: true);
 				break;
 			}
 		}
@@ -64,9 +64,9 @@ namespace DorvoTec.Scripting
 
 		private IEnumerator MoveHero()
 		{
-			hero.TurnLeftAI(value: true);
+			hero.TurnLeftAI(withMove: true);
 			yield return new WaitForSeconds(0.8f);
-			hero.MoveOnAI(value: false);
+			hero.MoveOnAI(run: false);
 		}
 
 		protected override void Start()

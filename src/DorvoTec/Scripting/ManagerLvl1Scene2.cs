@@ -43,7 +43,7 @@ namespace DorvoTec.Scripting
 				SubtitlesComeBus();
 				break;
 			case 3:
-				StartCoroutine(hv.HideFon(4, switchImmediate: false));
+				StartCoroutine(hv.HideFon(4, fast: false));
 				break;
 			case 4:
 				CoreManager.LoadLevel(1, 3);
@@ -62,9 +62,9 @@ namespace DorvoTec.Scripting
 			string fileName = subtitles.bus_come[0].Replace("Subtitles/", string.Empty).Replace('/', '_');
 			AudioClip clip = Resources.Load("Voices/" + fileName) as AudioClip;
 			((AudioSource)Object.FindObjectOfType(typeof(AudioSource))).PlayOneShot(clip);
-			hero.SetRunning(value: true);
-			hero.SetAutoMovement(value: true);
-			hero.MoveOnAI(value: true);
+			hero.SetRunning(run: true);
+			hero.SetAutoMovement(on: true);
+			hero.MoveOnAI(run: true);
 		}
 
 		private void AddBus()

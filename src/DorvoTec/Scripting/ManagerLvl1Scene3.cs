@@ -20,7 +20,7 @@ namespace DorvoTec.Scripting
 				StartCoroutine(hv.ShowDialog(4, sub.scene3_3, 6f, 0.8f));
 				break;
 			case 4:
-				StartCoroutine(hv.HideFon(5, switchImmediate: false));
+				StartCoroutine(hv.HideFon(5, fast: false));
 				break;
 			case 5:
 				Debug.Log("ManagerLvl1Scene3: scene finished.");

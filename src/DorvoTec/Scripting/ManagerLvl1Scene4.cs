@@ -47,7 +47,7 @@ namespace DorvoTec.Scripting
 				((WheelsRotate)Object.FindObjectOfType(typeof(WheelsRotate))).Stop();
 				break;
 			case 1:
-				StartCoroutine(hv.HideFonDelayed(2, 1f, switchImmediate: false));
+				StartCoroutine(hv.HideFonDelayed(2, 1f, fast: false));
 				CoreManager.platformClient.Achieve("Back2s");
 				break;
 			case 2:

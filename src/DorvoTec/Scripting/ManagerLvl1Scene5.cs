@@ -25,7 +25,7 @@ namespace DorvoTec.Scripting
 				StartCoroutine(hv.ShowDialog(4, subtitles.scene5_think2, 1f));
 				break;
 			case 4:
-				StartCoroutine(hv.HideFon(5, switchImmediate: false));
+				StartCoroutine(hv.HideFon(5, fast: false));
 				break;
 			case 5:
 				Debug.Log("ManagerLvl1Scene5: scene finished.");

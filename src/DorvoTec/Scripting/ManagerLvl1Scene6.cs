@@ -50,7 +50,7 @@ namespace DorvoTec.Scripting
 				StartCoroutine(hv.ShowDialog(-1, subtitles.scene6_end_scene));
 				break;
 			case 6:
-				StartCoroutine(hv.HideFon(7, switchImmediate: false));
+				StartCoroutine(hv.HideFon(7, fast: false));
 				break;
 			case 7:
 			{

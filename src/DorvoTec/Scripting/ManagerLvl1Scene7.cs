@@ -69,7 +69,7 @@ namespace DorvoTec.Scripting
 				dialogb = false;
 				break;
 			case 6:
-				StartCoroutine(hv.HideFon(7, switchImmediate: false));
+				StartCoroutine(hv.HideFon(7, fast: false));
 				break;
 			case 7:
 				Debug.Log("ManagerLvl1Scene7: scene finished.");

@@ -13,10 +13,10 @@ namespace DorvoTec.Scripting
 			switch (id)
 			{
 			case 1:
-				hero.SetAutoMovement(value: false);
+				hero.SetAutoMovement(on: false);
 				break;
 			case 2:
-				StartCoroutine(hv.HideFon(3, switchImmediate: false));
+				StartCoroutine(hv.HideFon(3, fast: false));
 				break;
 			case 3:
 				Debug.Log("ManagerLvl1Scene8: scene finished.");
@@ -52,7 +52,7 @@ namespace DorvoTec.Scripting
 			base.Start();
 			sub = new SubtitlesLvl1();
 			hero = GameObject.Find("YoungJoe").GetComponent<AutoMovement>();
-			hero.SetAutoMovement(value: true);
+			hero.SetAutoMovement(on: true);
 			StartCoroutine(hv.ShowDialog(-1, ResultToDialog(), 0.07f));
 			StartCoroutine(hv.OpenFon(1));
 		}

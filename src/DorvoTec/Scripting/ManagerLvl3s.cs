@@ -55,7 +55,7 @@ namespace DorvoTec.Scripting
                     }
                     break;
                 case 2:
-                    actionHeal.SetActive();
+                    actionHeal.SetActive(true);
                     break;
                 case 3:
                     StartCoroutine(hv.ShowDialog(4, sub.scene2_before_treatment));
@@ -66,7 +66,7 @@ namespace DorvoTec.Scripting
                 case 5: // если указанные кнопки не были нажаты в нужной последовательности 
                     // Runs before the branch on every failure. On the last failure line the
                     // SetActive(false) below follows it.
-                    actionHeal.SetActive();
+                    actionHeal.SetActive(true);
                     if (fail_level < sub.scene2_fail_test.Length)
                     {
                         // scene2_fail_test has four entries. Failures 0 to 2 show a line and pass
@@ -145,7 +145,7 @@ namespace DorvoTec.Scripting
             // OpenFon gets -1, and WaitNextEvent(1) starts the chain separately. The other two
             // scenes pass 1 to OpenFon instead.
             StartCoroutine(hv.OpenFon(-1));
-            StartCoroutine(hv.WaitNextEvent(1));
+            StartCoroutine(hv.WaitNextEvent(1, 1f));
             aSource.PlayOneShot(doorClose);
         }
     }

@@ -63,7 +63,7 @@ namespace DorvoTec.Scripting
             return panel_black;
         }
 
-        public System.Collections.IEnumerator OpenFon(int idIvent)
+        public System.Collections.IEnumerator OpenFon(int? idIvent = null)
         {
             if (panel_black != null)
             {
@@ -80,9 +80,9 @@ namespace DorvoTec.Scripting
                     }
                     panel_black.color = fonColor;
                 }
-                if (manager != null)
+                if (manager != null && idIvent.HasValue)
                 {
-                    manager.EventAdd(idIvent);
+                    manager.EventAdd(idIvent.Value);
                 }
             }
         }

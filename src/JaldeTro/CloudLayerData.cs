@@ -1,0 +1,7 @@
+namespace JaldeTro
+{
+    [System.Serializable]
+    public class CloudLayerData
+    {
+    }
+}
