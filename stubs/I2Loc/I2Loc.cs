@@ -36,6 +36,10 @@ namespace I2.Loc
             set
             {
                 Load();
+                if (!languages.Contains(value))
+                {
+                    return;
+                }
                 currentLanguage = value;
                 foreach (Localize localize in Object.FindObjectsOfType<Localize>())
                 {

@@ -2,6 +2,7 @@
 // Not Unity: keeps colours, sprites, texts and values; nothing is drawn and fades land at once (see README, stubs/).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -162,7 +163,8 @@ namespace UnityEngine.UI
 
         public virtual Material material
         {
-            get { return m_Material; }
+            // As in Unity, a graphic with no material of its own has a default one.
+            get { return m_Material ?? (m_Material = new Material(Shader.Find("UI/Default"))); }
             set { m_Material = value; }
         }
 
@@ -265,7 +267,21 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn { get; set; }
+        bool m_IsOn;
+
+        /// <summary>The scene's wiring: what a change of isOn calls.</summary>
+        public readonly UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     // Stand-in: the value is kept as set; the range the scene gives the slider is not checked.
@@ -295,6 +311,9 @@ namespace UnityEngine.UI
         List<OptionData> m_Options = new List<OptionData>();
         int m_Value;
 
+        /// <summary>The scene's wiring: what a change of value calls.</summary>
+        public readonly UnityEvent<int> onValueChanged = new UnityEvent<int>();
+
         /// <summary>Whether the list is open (Show) or closed (Hide); the list itself is not drawn.</summary>
         public bool isShown { get; private set; }
 
@@ -314,7 +333,13 @@ namespace UnityEngine.UI
                 {
                     return;
                 }
-                m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                if (m_Value == value)
+                {
+                    return;
+                }
+                m_Value = value;
+                onValueChanged.Invoke(value);
             }
         }
 

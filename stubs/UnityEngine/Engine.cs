@@ -66,6 +66,7 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.BeginFrame(deltaTime);
             foreach (var b in Behaviours()) if (!b.started && Live(b)) { b.started = true; Call(b, "Start"); }
             foreach (var b in Behaviours()) if (Live(b)) Call(b, "FixedUpdate");
             RunCoroutines(Phase.FixedUpdate);

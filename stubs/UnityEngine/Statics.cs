@@ -61,20 +61,30 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-        public static float GetAxis(string axisName)
-        {
-            if (axisName == "Horizontal") return Keys(KeyCode.D, KeyCode.RightArrow) - Keys(KeyCode.A, KeyCode.LeftArrow);
-            if (axisName == "Vertical") return Keys(KeyCode.W, KeyCode.UpArrow) - Keys(KeyCode.S, KeyCode.DownArrow);
-            return axes.TryGetValue(axisName, out float v) ? v : 0f;
-        }
+        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
         static float Keys(KeyCode a, KeyCode b) { return held.Contains(a) || held.Contains(b) ? 1f : 0f; }
+
+        // The keyboard axes as Unity's default input settings have them: they move toward the keys'
+        // direction at sensitivity 3 per second, fall back at gravity 3, and snap to 0 on a turn.
+        static void Follow(string axis, float target, float dt)
+        {
+            float v = GetAxis(axis);
+            if (target != 0f && v * target < 0f) v = 0f;
+            axes[axis] = v < target ? Math.Min(v + 3f * dt, target) : Math.Max(v - 3f * dt, target);
+        }
+
+        internal static void BeginFrame(float dt)
+        {
+            Follow("Horizontal", Keys(KeyCode.D, KeyCode.RightArrow) - Keys(KeyCode.A, KeyCode.LeftArrow), dt);
+            Follow("Vertical", Keys(KeyCode.W, KeyCode.UpArrow) - Keys(KeyCode.S, KeyCode.DownArrow), dt);
+        }
 
         /// <summary>Host: the key goes down in the next frame and stays held until Release.</summary>
         public static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
         /// <summary>Host: the key comes up in the next frame.</summary>
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
-        /// <summary>Host: sets an axis that no key drives (mouse, pad, "Shoot").</summary>
+        /// <summary>Host: sets an axis that no key drives (mouse, pad, "Shoot"); Horizontal and Vertical follow the keys.</summary>
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         internal static void EndFrame() { down.Clear(); up.Clear(); }
@@ -167,5 +177,12 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<Action<T0>> listeners = new List<Action<T0>>();
+        public void AddListener(Action<T0> call) { listeners.Add(call); }
+        public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
     }
 }
