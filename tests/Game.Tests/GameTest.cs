@@ -55,15 +55,7 @@ namespace Game.Tests
         }
 
         /// <summary>Sets a serialized field by name, as a scene does.</summary>
-        protected static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
+        protected static void Set(object target, string field, object value) { Player.MainMenuScene.Set(target, field, value); }
 
         protected string[] Achievements()
         {
