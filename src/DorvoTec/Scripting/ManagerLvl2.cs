@@ -218,7 +218,7 @@ namespace DorvoTec.Scripting
                     break;
                 case 4:
                     if (amount_target > 0)
-                        StartCoroutine(hv.ShowDialog(-1, sub.scene4_left0 + amount_target + sub.scene4_left1));
+                        StartCoroutine(hv.ShowDialog(-1, GetString(sub.scene4_left0) + amount_target + GetString(sub.scene4_left1)));
                     break;
                 case 5:
                     StartCoroutine(hv.ShowDialog(-1, sub.scene4_end_failure));
