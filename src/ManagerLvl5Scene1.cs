@@ -159,7 +159,7 @@ public class ManagerLvl5Scene1 : ManagedChaseScene
 			{
 				audioSource.PlayOneShot(audioClip);
 			}
-			float show_time = audioClip.length;
+			float show_time = audioClip != null ? audioClip.length : (I2.Loc.ScriptLocalization.Get(chaseSubtitleses.Introductory_subtitles_firstscene[i]).Length * 0.12f);
 			while (show_time > 0f)
 			{
 				yield return null;
@@ -206,7 +206,7 @@ public class ManagerLvl5Scene1 : ManagedChaseScene
 			{
 				audioSource.PlayOneShot(audioClip);
 			}
-			yield return new WaitForSeconds(audioClip.length);
+			yield return new WaitForSeconds(audioClip != null ? audioClip.length : (I2.Loc.ScriptLocalization.Get(text).Length * 0.12f));
 		}
 		yield return new WaitForSeconds(4f);
 		StartCoroutine(HideFon());

@@ -175,7 +175,7 @@ public class ManagerLvl8Scene1 : ManagedChaseScene
 			{
 				audioSource.PlayOneShot(audioClip);
 			}
-			var show_time = audioClip.length;
+			var show_time = audioClip != null ? audioClip.length : (I2.Loc.ScriptLocalization.Get(chaseSubtitleses.Introductory_subtitles_twoscene[i]).Length * 0.12f);
 			while (show_time > 0)
 			{
 				yield return null;
@@ -452,7 +452,7 @@ public class ManagerLvl8Scene1 : ManagedChaseScene
 				audioSource.PlayOneShot(audioClip);
 			}
 
-			yield return new WaitForSeconds(audioClip.length);
+			yield return new WaitForSeconds(audioClip != null ? audioClip.length : (I2.Loc.ScriptLocalization.Get(t).Length * 0.12f));
 		}
 
 		yield return new WaitForSeconds(1f);

@@ -21,7 +21,7 @@ public class MiniGunAnimFire : MonoBehaviour
 
 	public void Fire2()
 	{
-		GameObject fire_clone = Instantiate(fire);
+		GameObject fire_clone = Instantiate(fire2);
 		fire_clone.transform.SetParent(fire_point);
 		fire_clone.transform.localPosition = Vector3.zero;
 		fire_clone.transform.localRotation = Quaternion.identity;

@@ -102,7 +102,7 @@ namespace UnityEngine
         {
             var list = new List<MonoBehaviour>();
             foreach (var go in objects.ToArray())
-                if (go.activeInHierarchy)
+                if (go.activeInHierarchy && !IsAsset(go))
                     foreach (var c in go.components.ToArray())
                         if (c is MonoBehaviour m && !m.destroyed) list.Add(m);
             return list;
