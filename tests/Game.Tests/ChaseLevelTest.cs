@@ -149,12 +149,9 @@ namespace Game.Tests
             var da = driver.AddComponent<TalibDriverAnim>();
             Set(da, "aim", driver.transform); Set(da, "fire_shoot_effect", fire); Set(da, "shoot", true);
             Set(da, "min_time_shoot", 1f); Set(da, "max_time_shoot", 2f);
-            var vodila = driver.AddComponent<Vodila>();
-            vodila.Gun = Child(driver, "Gun");
-            vodila.Gun.SetActive(false);
             Set(Hitbox(driver, "DriverHead", Vector3.zero, "Body", 8).AddComponent<TalibDamageReceiver>(), "talibanDamage", driver);
             var window = Hitbox(car, "Window", new Vector3(-2f, 0f, 0f), "Metal", 12).AddComponent<Window_Car>();
-            Set(window, "window", Child(window.gameObject, "Glass").transform);
+            Set(window, "window", window.transform);
             Set(window, "driver_anim", da);
             Set(window, "left", true);
             var fakeCar = Prefab("FakeCar");
@@ -182,6 +179,9 @@ namespace Game.Tests
             spotlight.gameObject.AddComponent<BoxCollider>();
             spotlight.transform.position = new Vector3(0f, -4f, 20f);
 
+            var recoil = Camera.main.gameObject.AddComponent<CameraRecoilController>();
+            Set(recoil, "recoilMin", new Vector2(-0.1f, 0f));
+            Set(recoil, "recoilMax", new Vector2(0.1f, 0.1f));
             var canvas = new GameObject("Canvas_5475269");
             canvas.SetActive(false);
             manager = canvas.AddComponent<T>();
