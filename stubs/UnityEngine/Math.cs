@@ -724,7 +724,7 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
-        internal static void InitState(int seed)
+        public static void InitState(int seed)
         {
             _random = new System.Random(seed);
         }

@@ -87,7 +87,7 @@ namespace Game.Tests
             Set(a1, "rotate_obj", Child(t1, "Rot").transform);
             Set(a1, "weapon_aim", Child(t1, "Gun").transform);
             Set(a1, "bang_fire", fire);
-            Set(a1, "minTimeShoot", 1f);
+            Set(a1, "minTimeShoot", 1.2f);
             Set(a1, "maxTimeShoot", 1.5f);
             HeadAndBody(t1, a1);
 
