@@ -101,8 +101,8 @@ public class IndoorEffectsHandler : MonoBehaviour
 
     private IEnumerator SlowFadeIn()
     {
-        // With no sprites there is nothing to fade, and the control index below would fail.
-        if (fadingSprites.Length == 0) yield break;
+        // With fewer than seven sprites there is no control sprite at index 6 to fade by.
+        if (fadingSprites.Length < 7) yield break;
 
         foreach(var p in streetParticles)
         {
