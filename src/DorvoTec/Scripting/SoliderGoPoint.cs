@@ -103,7 +103,7 @@ namespace DorvoTec.Scripting
                 }
                 else
                 {
-                    while (transform.localPosition.x < positionsDatas[positionIndex].positionX)
+                    while (autoMovement.IsTurnedLeft() ? transform.localPosition.x > positionsDatas[positionIndex].positionX : transform.localPosition.x < positionsDatas[positionIndex].positionX)
                     {
                         yield return null;
                     }
