@@ -62,8 +62,8 @@ namespace Radio {
                 StopCoroutine( cor_SwitchOn );
 
             // The pause grows linearly with distance; e.g. range (0.2, 1.2), max 10, distance 5
-            // gives 1.0 × 5 / 10 = 0.5 s. It is used only when a new cycle starts.
-            float delay = (m_BlinkDelayRange.y - m_BlinkDelayRange.x) * distance / m_BlinkMaxDistance;
+            // gives 0.2 + 1.0 × 5 / 10 = 0.7 s. It is used only when a new cycle starts.
+            float delay = m_BlinkDelayRange.x + (m_BlinkDelayRange.y - m_BlinkDelayRange.x) * distance / m_BlinkMaxDistance;
             if ( cor_Blink == null )
                 cor_Blink = StartCoroutine( DoBlink( delay ) );
         }
