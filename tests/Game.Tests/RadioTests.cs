@@ -155,5 +155,73 @@ namespace Game.Tests
             Assert.Equal("Comics9", SceneName);
             Assert.Empty(Engine.Exceptions);
         }
-    }
+    
+        static void Hold(float seconds, params KeyCode[] keys)
+        {
+            foreach (var k in keys) Input.Press(k);
+            Run(seconds);
+            foreach (var k in keys) Input.Release(k);
+            Engine.Step(0.02f);
+        }
+
+        [Fact]
+        public void Dials_MoveWithWasdStopAtTheirEndsAndFreezeWithoutInput()
+        {
+            BuildRadio(0f).gameObject.SetActive(true);
+            radio.EnableRadio(new Vector2(0.9f, 0.9f));
+            Hold(0.2f, KeyCode.D, KeyCode.S);
+            Assert.Equal(0.7f, radio.horizontal, 1);
+            Assert.Equal(0.3f, radio.vertical, 1);
+            Hold(1f, KeyCode.D, KeyCode.S);
+            Assert.Equal(new Vector2(1f, 0f), radio.position);
+            radio.DisableRadio();
+            Hold(0.5f, KeyCode.A);
+            Assert.Equal(1f, radio.horizontal);
+        }
+
+        [Fact]
+        public void Indicator_BlinksSlowerFartherAwayFromTheMinimumPauseAndLightsInsideTheRadius()
+        {
+            BuildRadio(0f).gameObject.SetActive(true);
+            radio.EnableRadio(new Vector2(0.75f, 0.5f));
+            var lit = new List<float>();
+            bool was = false;
+            for (int i = 0; i < 120; i++)
+            {
+                Engine.Step(0.02f);
+                bool now = bulb.color.a > 0f;
+                if (now && !was) lit.Add(Time.time);
+                was = now;
+            }
+            // distance 0.25 of max 0.5 in range (0.2, 1.2): a pause of 0.7 s after each 0.2 s blink
+            Assert.Equal(0.9f, lit[2] - lit[1], 1);
+
+            radio.SetTarget(new Vector2(0.5f, 0.52f));
+            Run(0.5f);
+            Assert.Equal(Color.white, bulb.color);
+            radio.SetTarget(new Vector2(0f, 0f));
+            Run(1.5f);
+            Assert.Equal(Color.clear, bulb.color);
+        }
+
+        [Fact]
+        public void Battery_DrainsEvenWhileOffAndRechargesByTheTimeOff()
+        {
+            BuildRadio(10f).gameObject.SetActive(true);
+            radio.EnableRadio(new Vector2(0f, 0f));
+            Run(2f);
+            Assert.True(battery[2].gameObject.activeSelf);
+            Run(2f);
+            Assert.False(battery[2].gameObject.activeSelf);
+            Assert.True(battery[1].gameObject.activeSelf);
+            radio.DisableRadio();
+            Run(3f);
+            radio.EnableRadio(new Vector2(0f, 0f)); // 60 - 30 + 3 s × 6.67 = 50
+            Run(1.4f);
+            Assert.True(battery[1].gameObject.activeSelf);
+            Run(0.4f);
+            Assert.False(battery[1].gameObject.activeSelf);
+            Assert.Equal(Color.red, battery[0].color);
+        }
+}
 }
