@@ -223,5 +223,40 @@ namespace Game.Tests
             Assert.False(battery[1].gameObject.activeSelf);
             Assert.Equal(Color.red, battery[0].color);
         }
+
+        [Fact]
+        public void RadioQuest_AtARadioPointUseStartsTuningFiveTargetsWithCommentsThenCompletes()
+        {
+            var text = Ui("SubtitleText").AddComponent<Text>();
+            Spawn<Subtitles>("Subtitles", s => Set(s, "m_Text", text));
+            Spawn<InputManager>("GlobalSingltones");
+            BuildRadio(0f);
+            var icon = new GameObject("UseRadio");
+            icon.SetActive(false);
+            var quest = Spawn<EastRadio>("EastRadio", q =>
+            {
+                Set(q, "m_Radio", radio);
+                Set(q, "m_InTriggerComment", "Here");
+                Set(q, "m_HeroComments", new[] { "one", "two", "three", "four", "five" });
+                Set(q, "m_UseRadioHelpIcon", icon);
+            });
+            quest.OnRadioPoint();
+            Assert.True(icon.activeSelf);
+            Assert.Contains("Here", text.text);
+            Tap(KeyCode.E);
+            Assert.False(icon.activeSelf);
+            Assert.True(radio.gameObject.activeSelf);
+
+            foreach (var comment in new[] { "one", "two", "three", "four", "five" })
+            {
+                Tune();
+                Run(0.02f);
+                Assert.Contains(comment, text.text);
+                Run(1.6f);
+            }
+            Assert.False(radio.gameObject.activeSelf);
+            Assert.False(quest.enabled);
+            Assert.Empty(Engine.Exceptions);
+        }
 }
 }
