@@ -15,7 +15,7 @@ namespace DorvoTec
 
         public Action onFinish;
         // Use this for initialization
-        void Start()
+        void Awake()
         {
             rectTransform = GetComponent<RectTransform>();
         }
