@@ -1,7 +1,9 @@
-// Animator parameter ids, fixed so they stay the same between runs.
+using UnityEngine;
+
+// Animator parameter ids.
 public class HashIDs
 {
     public static HashIDs singleton = new HashIDs();
 
-    public int Speed = 80089127; // "Speed" hashed as h = h * 31 + c
+    public int Speed = Animator.StringToHash("Speed");
 }

@@ -57,7 +57,10 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public void SetFloat(int id, float value) { floatsById[id] = value; }
+        // A parameter set by the id StringToHash gave is the parameter of that name.
+        public void SetFloat(int id, float value) { string n; if (hashNames.TryGetValue(id, out n)) floats[n] = value; else floatsById[id] = value; }
+        static readonly Dictionary<int, string> hashNames = new Dictionary<int, string>();
+        public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = unchecked(h * 31 + c); hashNames[h] = name; return h; }
         public void SetInteger(string name, int value) { ints[name] = value; }
 
         public void SetTrigger(string name) { triggers.Add(name); }
