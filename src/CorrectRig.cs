@@ -99,9 +99,9 @@ public class CorrectRig : MonoBehaviour
             xyz3[1] = -9f;
             xyz3[2] = -38f;
 
-            x2 = Mathf.SmoothDamp(x3, xyz3[0], ref Velocity, smoothTime);
-            y2 = Mathf.SmoothDamp(y3, xyz3[1], ref Velocity, smoothTime);
-            z2 = Mathf.SmoothDamp(z3, xyz3[2], ref Velocity, smoothTime);
+            x3 = Mathf.SmoothDamp(x3, xyz3[0], ref Velocity, smoothTime);
+            y3 = Mathf.SmoothDamp(y3, xyz3[1], ref Velocity, smoothTime);
+            z3 = Mathf.SmoothDamp(z3, xyz3[2], ref Velocity, smoothTime);
             // The forearm gets the fixed angles directly each frame, not a smoothed value.
             Quaternion qqq = Quaternion.Euler(xyz3[0], xyz3[1], xyz3[2]);
             RForeArm.localRotation = qqq;
