@@ -15,7 +15,7 @@ public class TextMeshWrapper : MonoBehaviour
 
 	private void Update()
 	{
-		if (textMesh.text.Length > symbolCount && textMesh.text.Length > maxLengh)
+		if (textMesh.text.Length != symbolCount && textMesh.text.Length > maxLengh)
 		{
 			for (int num = maxLengh; num > 0; num--)
 			{

@@ -106,7 +106,8 @@ namespace UnityEngine
                 object cur = top.Current;
                 if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { stack.Push(nested); continue; }
                 if (cur is CustomYieldInstruction custom) { stack.Push(custom); return; }
-                if (cur is WaitForSeconds w) resumeAt = Time.time + w.seconds;
+                // Timed waits of one behaviour that end in the same frame resume in the order they began, as in Unity.
+                if (cur is WaitForSeconds w) { resumeAt = Time.time + w.seconds; owner.coroutines.Remove(this); owner.coroutines.Add(this); }
                 else if (cur is WaitForEndOfFrame) waitPhase = Phase.EndOfFrame;
                 else if (cur is WaitForFixedUpdate) waitPhase = Phase.FixedUpdate;
                 else if (cur is Coroutine c) waitFor = c;
