@@ -148,6 +148,11 @@ namespace UnityEngine
 
         public float pixelsPerUnit { get { return _pixelsPerUnit; } }
         public Rect textureRect { get { return _textureRect; } }
+        /// <summary>For hosts and tests: a blank placeholder sprite of the given size in pixels.</summary>
+        public static Sprite Create(string name, float width, float height)
+        {
+            return new Sprite { name = name, _textureRect = new Rect(0f, 0f, width, height) };
+        }
     }
 
     public class Texture : Object
