@@ -31,19 +31,11 @@ namespace UnityEngine
     {
         readonly GameObject _gameObject;
 
-        /// <summary>For hosts and tests: a collision with the given object, to send as OnCollisionEnter's argument.</summary>
-        public Collision(GameObject gameObject) { _gameObject = gameObject; }
-
         public GameObject gameObject { get { return _gameObject; } }
     }
 
     public struct LayerMask
     {
-        int _mask;
-
-        public int value { get { return _mask; } set { _mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask._mask; }
     }
 
     public struct RaycastHit
@@ -136,14 +128,12 @@ namespace UnityEngine
         static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     }
 
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Acceleration = 5 }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
-        FreezePositionY = 4,
         FreezePositionZ = 8,
         FreezeRotationX = 16,
         FreezeRotationY = 32,

@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
+        Return = 13, Escape = 27, Space = 32,
         A = 97, C = 99, D = 100, E = 101, H = 104, R = 114, S = 115, W = 119, X = 120, Z = 122,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
         Mouse0 = 323,
