@@ -17,12 +17,8 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        /// <summary>What SetSelectedGameObject last chose (Unity's member; the game only clears it).</summary>
-        public GameObject currentSelectedGameObject { get; private set; }
-
         public void SetSelectedGameObject(GameObject selected)
         {
-            currentSelectedGameObject = selected;
         }
 
         // Stand-in: every active Graphic whose rect, placed at its transform's position and scaled by

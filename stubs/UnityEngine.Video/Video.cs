@@ -8,14 +8,11 @@ namespace UnityEngine.Video
 
     public class VideoPlayer : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
         /// <summary>How many times Play was called (host-readable).</summary>
         public int playCount { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             playCount++;
         }
     }

@@ -16,14 +16,13 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        public string name { get; set; }
     }
 
     public sealed class Animation : Behaviour
     {
         public AnimationState PlayQueued(string animation, QueueMode queue)
         {
-            return new AnimationState { name = animation };
+            return new AnimationState();
         }
     }
 
