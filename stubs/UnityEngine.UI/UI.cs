@@ -193,6 +193,7 @@ namespace UnityEngine.UI
         {
         }
 
+        // Stand-in: no layout is kept, so the native size is not applied.
         public virtual void SetNativeSize()
         {
         }
@@ -212,11 +213,6 @@ namespace UnityEngine.UI
         {
             get { return m_FillAmount; }
             set { m_FillAmount = Mathf.Clamp01(value); }
-        }
-
-        // Stand-in: no layout is kept, so the native size is not applied.
-        public override void SetNativeSize()
-        {
         }
     }
 

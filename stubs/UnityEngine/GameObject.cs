@@ -127,7 +127,7 @@ namespace UnityEngine
         public Transform transform { get { return _gameObject.transform; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 
-        public bool CompareTag(string tag) { return _gameObject.tag == tag; }
+        public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
