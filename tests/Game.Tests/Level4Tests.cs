@@ -52,7 +52,6 @@ namespace Game.Tests
         ActionHeal[] heals;
         PulseMonitor monitor;
         Animator[] injured;
-        PlayableDirector success;
         GameObject[] blocks;
         SpriteRenderer desert;
         Collider Col { get { return hero.GetComponent<Collider>(); } }
@@ -84,7 +83,8 @@ namespace Game.Tests
             Set(indoor, "indoorCamera", indoorCamera);
             Set(indoor, "postEffectsToDisable", cam.AddComponent<PostProcessingBehaviour>());
             Set(indoor, "mainLight", new GameObject("Sun").AddComponent<Light>());
-            foreach (var f in new[] { "indoorLights", "streetParticles", "indoorParticles", "fadingMeshesWithEmission" }) Set(indoor, f, Array.CreateInstance(typeof(IndoorEffectsHandler).GetField(f, (System.Reflection.BindingFlags)36).FieldType.GetElementType(), 0));
+            Set(indoor, "indoorLights", new Light[0]); Set(indoor, "fadingMeshesWithEmission", new Renderer[0]);
+            Set(indoor, "streetParticles", new ParticleSystem[0]); Set(indoor, "indoorParticles", new ParticleSystem[0]);
             indoor.neverFadingObjects = new SpriteRenderer[0];
             indoor.fadingMeshes = new Renderer[0];
             hero = HealingTests.Hero();
@@ -97,7 +97,6 @@ namespace Game.Tests
             follow.gestureEventsOnIgnore = new GesturesController.GestureEvent[0];
             Set(taylor.AddComponent<AnimationSpeedByDistanceChanger>(), "distancedObject", hero.transform);
             taylor.AddComponent<AutoDestroyer>().enabled = false;
-            Set(taylor.GetComponent<AutoDestroyer>(), "liveTime", 2f);
             soldier = HealingTests.Hero("Untagged");
             soldier.transform.rotation = Quaternion.Euler(0, 90, 0);
             var go = soldier.AddComponent<SoliderGoPoint>();
@@ -114,11 +113,10 @@ namespace Game.Tests
             int[][] healEvents = { new[] { 10, 11, 12 }, new[] { 18, 19, 20 }, new[] { 26, 27, 28 } };
             heals = Make(3, i => Spawn<ActionHeal>("Wounded" + i, h =>
             {
-                h.gameObject.AddComponent<AudioSource>();
                 HealingTests.Icon(h.transform);
                 h.pulsemonitor = monitor;
                 (h.event_before_2, h.event_before_3, h.event_end, h.event_lost) = (healEvents[i][0], healEvents[i][1], healEvents[i][2], -1);
-                h.score_win_lvl = new[] { 1, 1, 1 }; h.score_lost_lvl = new[] { 3, 3, 3 }; h.speed_lvl = new[] { 60, 60, 60 }; h.hard_level = new[] { 0, 1, 2 };
+                (h.score_win_lvl, h.score_lost_lvl, h.speed_lvl, h.hard_level) = (new[] { 1, 1, 1 }, new[] { 3, 3, 3 }, new[] { 60, 60, 60 }, new[] { 0, 1, 2 });
             }));
             injured = Make(3, i => new GameObject("Injured" + i).AddComponent<Animator>());
             blocks = Make(3, i => new GameObject("Block" + i));
@@ -130,7 +128,6 @@ namespace Game.Tests
             sound[1].clip = AudioClip.Create("city", 600);
             sound[1].Play();
             var cuts = Make(3, i => new GameObject("Cut" + i).AddComponent<PlayableDirector>());
-            success = cuts[1];
             cam.AddComponent<AudioSource>();
             manager = cam.AddComponent<ManagerLvl4scene1>();
             manager.heroMovementController = hero.GetComponent<MovementController>();
@@ -218,7 +215,7 @@ namespace Game.Tests
             Assert.True(CoreManager.cityControlPoint);
             Zone(45);
             manager.OnQteSuccess();
-            Assert.Equal(PlayState.Playing, success.state);
+            Assert.Equal(PlayState.Playing, GameObject.Find("Cut1").GetComponent<PlayableDirector>().state);
             manager.LoadNextLevel();
             Assert.True(RunUntil(() => SceneName == "Comics4"));
             Assert.Contains("firstop", Achievements());
