@@ -34,19 +34,23 @@ namespace Game.Tests
             var heroPlen = Actor<HeroPlen>("Captive");
             var runner = Actor<RandomRunner>("Runner");
             var cam = Actor<CameraMoveScahe>("Cam", c => Set(c, "minSpeed", 0.5f));
+            var driver = Actor<Vodila>("Driver", v => v.Gun = new GameObject("Pistol"));
             Engine.Step(0.02f);
 
             hero.RunFunk(); hero.Take01Funk(); hero.Hil03Funk();
-            sh.MH01(); human.MG04(); Engine.Call(gun, "GunF"); stop.Stop(); osv.Adrenalin(); heroPlen.Adrenalin(); cam.ResetSpeed();
+            sh.MH01(); human.MG04(); Engine.Call(gun, "GunF"); stop.Stop(); osv.Adrenalin(); heroPlen.Adrenalin(); cam.ResetSpeed(); driver.Vodila02(); Engine.Call(driver, "GunF");
             Engine.Step(0.02f);
+            Assert.Equal(2, Int(driver, "Vodila"));
+            Assert.True(driver.Gun.activeSelf);
             Assert.Equal(5f, hero.GetComponent<Animator>().GetFloat("Speed"));
             Assert.Equal(new[] { 1, 3, 1, 4, 2, 1, 1, 1 }, new[] { Int(hero, "Take"), Int(hero, "Hil"), Int(sh, "Hammer"), Int(human, "MiniGun"), Int(gun, "MiniGun"), Int(stop, "Stop"), Int(osv, "Plenik"), Int(heroPlen, "Plenik") });
             Assert.True(gun.Gun.activeSelf);
             Assert.Equal("Runner", runner.GetComponent<Animator>().currentState);
             Assert.InRange(cam.GetComponent<Animator>().speed, 0.5f, 1f);
 
-            hero.Hil02Funk(); hero.AdrenalinFunk(); hero.Plennik01(); hero.Plennik02(); sh.MH05(); stop.Go();
+            hero.Hil02Funk(); hero.AdrenalinFunk(); hero.Plennik01(); hero.Plennik02(); sh.MH05(); stop.Go(); driver.Vodila03();
             Engine.Step(0.02f);
+            Assert.Equal(-1, Int(driver, "Vodila"));
             Assert.Equal(new[] { 0, 2, 1, 1, 1, -2, 0 }, new[] { Int(hero, "Take"), Int(hero, "Hil"), Int(hero, "Osvobodit"), Int(inju, "Adrenalin"), Int(plenik, "Plenik"), Int(sh, "Hammer"), Int(stop, "Stop") });
             Assert.True(inju.gameObject.activeSelf && plenik.gameObject.activeSelf);
             Engine.Step(0.02f);

@@ -62,5 +62,18 @@ namespace Game.Tests
             Assert.Contains("devil", Achievements());
             Assert.Equal("Lvl9Scene1", SceneName);
         }
+
+        [Fact]
+        public void Ending_FiveNeedlessKillsLoseTheDevil()
+        {
+            Build(100, "Talib01:1");
+            var manager = Object.FindObjectOfType<ManagerLvl8Scene1>();
+            for (int i = 0; i < 5; i++) manager.KillTalib();
+            Engine.Call(manager, "HideFon");
+            Run(10f);
+
+            Assert.DoesNotContain("devil", Achievements());
+            Assert.Equal("Lvl9Scene1", SceneName);
+        }
     }
 }
