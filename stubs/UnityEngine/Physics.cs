@@ -31,6 +31,9 @@ namespace UnityEngine
     {
         readonly GameObject _gameObject;
 
+        /// <summary>For hosts and tests: the collision a scene's physics would report with this object.</summary>
+        public Collision(GameObject gameObject) { _gameObject = gameObject; }
+
         public GameObject gameObject { get { return _gameObject; } }
     }
 

@@ -109,6 +109,15 @@ namespace Game.Tests
             Assert.Equal("ItemsJournal/knife", items[0].GetComponentInChildren<Localize>().Term);
             Assert.Equal("ItemsJournal/notFound", items[1].GetComponentInChildren<Localize>().Term);
 
+            Text label = null;
+            var highlighter = Spawn<ButtonTextHighlighter>("Highlighter", h => { Set(h, "m_TargetColor", Color.red); label = Ui("Label", h.transform).AddComponent<Text>(); }, selectors[0].transform);
+            highlighter.SendMessage("OnPointerEnter", null);
+            Run(0.3f);
+            Assert.Equal(Color.red, label.color);
+            highlighter.SendMessage("OnPointerExit", null);
+            Run(0.3f);
+            Assert.Equal(Color.white, label.color);
+
             Keys(KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
             Assert.Equal(3, book.currentPaper);
             Keys(KeyCode.LeftArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.Return);

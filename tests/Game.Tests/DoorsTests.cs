@@ -139,6 +139,15 @@ namespace Game.Tests
             Run(0.1f);
             Assert.False(hero.GetComponent<Animator>().GetBool("OnStairs"));
             Assert.False(hidden.activeSelf || stairs.gameObject.activeSelf);
+            var block = new GameObject("block");
+            block.SetActive(false);
+            var landing = Spawn<HideStairs>("Landing", h => { Set(h, "stairs", new GameObject("stairs")); Set(h, "stairs_render", new GameObject("render").transform); Set(h, "block", block); });
+            landing.SendMessage("OnCollisionEnter", new Collision(hero));
+            Assert.False(block.activeSelf);
+            landing.SendMessage("OnCollisionEnter", new Collision(new GameObject("Joe") { tag = "Hero" }));
+            Assert.True(block.activeSelf);
+            Assert.Null(GameObject.Find("stairs"));
+            Assert.Equal(-1f, GameObject.Find("render").transform.position.z);
 
             var soldier = HealingTests.Hero("Untagged");
             Run(0.1f);

@@ -32,5 +32,35 @@ namespace Game.Tests
             Assert.Contains("chase", Achievements());
             Assert.Equal("Comics5", SceneName);
         }
+
+        [Fact]
+        public void Backdrop_CloudsLeapfrog_PassersByCrossAndGo_CrewAnimationsChange()
+        {
+            var a = new GameObject("CloudA").transform;
+            var b = new GameObject("CloudB").transform;
+            a.localPosition = new Vector3(21.9f, 0f, 0f);
+            Spawn<CloudsMove>("Clouds", c => { Set(c, "current_cloud", a); Set(c, "second_cloud", b); Set(c, "speed", 1f); });
+            Spawn<BackgraundRandomMoved>("Passers", p =>
+            {
+                p.obj = new[] { Engine.Asset(new GameObject("Bird")) };
+                p.speed = new[] { 40f };
+                p.spawn_point_x = new[] { 0f };
+                p.spawn_point_minY = new[] { 1f };
+                p.spawn_point_maxY = new[] { 2f };
+                p.min_time_spawn = new[] { 1f };
+                p.max_time_spawn = new[] { 1f };
+                p.time_spawn = new float[1];
+            });
+            var crew = Spawn<AnimChange>("Crew", c => { c.gameObject.AddComponent<Animator>(); Set(c, "max_time", 0.6f); });
+            Run(1.1f);
+
+            Assert.InRange(a.localPosition.x, 22f, 22.1f);
+            Assert.InRange(b.localPosition.x - (a.localPosition.x - 27.58f), 0.9f, 1.1f);
+            Assert.NotNull(GameObject.Find("Bird(Clone)"));
+            Run(0.6f);
+            Assert.Null(GameObject.Find("Bird(Clone)"));
+            crew.ChangeAnim();
+            Assert.InRange(crew.GetComponent<Animator>().speed, 0.5f, 0.6f);
+        }
     }
 }

@@ -297,6 +297,14 @@ public class Level9Tests : LevelTest
         Run(0.2f);
         PressShown(qtes[1]);
         Assert.True(talib.IsTriggerSet("Success1"));
+        var corrector = talib.gameObject.AddComponent<TalibSandstormPositionCorrector>();
+        var anchor = new GameObject("TalibAnchor");
+        anchor.transform.position = new Vector3(5f, 0f, 0f);
+        Set(corrector, "positions", new[] { new Vector3(1f, 0f, 2f) });
+        Set(corrector, "tempParent", anchor.transform);
+        corrector.CorrectPosition(0); // the fight animation's event
+        Assert.Equal(new Vector3(6f, 0f, 2f), talib.transform.position);
+        Assert.Null(talib.transform.parent);
         level2.EventAdd(29);
         Run(0.2f);
         PressShown(qtes[2]);

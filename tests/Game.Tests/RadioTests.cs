@@ -111,7 +111,11 @@ public class RadioTests : LevelTest
         Set(level, "cameraAnimator", cam.AddComponent<Animator>());
         Set(level, "cutsceneAnimator", cam.AddComponent<Animation>());
         Set(level, "finalSceneObjects", new[] { Obj("Final") });
-        Set(level, "minigunAnimator", Obj("Minigun").AddComponent<Animator>());
+        var minigun = Obj("Minigun");
+        Set(level, "minigunAnimator", minigun.AddComponent<Animator>());
+        var muzzle = minigun.AddComponent<MinigunFireLvl10>();
+        muzzle.fire = Obj("MinigunFire");
+        muzzle.fire.SetActive(false);
         Set(level, "bulletsLeft", Obj("BulletsL").AddComponent<ParticleSystem>());
         Set(level, "bulletsRight", Obj("BulletsR").AddComponent<ParticleSystem>());
         Set(level, "talibCar", car);
@@ -148,6 +152,8 @@ public class RadioTests : LevelTest
         Run(5f);
         helper.JoeRun();
         for (int shot = 0; shot < 4; shot++) { level.EventAdd(11); Run(1f); }
+        muzzle.Shoot(); // the minigun animation's event
+        Assert.True(muzzle.fire.activeSelf);
         Run(10f);
         Assert.True(secondCamera.activeSelf);
         Assert.False(cam.activeSelf);
@@ -168,9 +174,12 @@ public class RadioTests : LevelTest
     public void Dials_MoveWithWasdStopAtTheirEndsAndFreezeWithoutInput()
     {
         BuildRadio(0f).gameObject.SetActive(true);
+        var stick = Ui("Stick").GetComponent<RectTransform>();
+        Spawn<Radio.Joystick>("Joystick", j => { Set(j, "m_Radio", radio); Set(j, "m_IsHorizontal", true); Set(j, "m_MaxAngle", 30f); Set(j, "m_Joystick", stick); });
         radio.EnableRadio(new Vector2(0.9f, 0.9f));
         Hold(0.2f, KeyCode.D, KeyCode.S);
         Assert.Equal(0.7f, radio.horizontal, 1);
+        Assert.Equal(360f - (radio.horizontal * 60f - 30f), stick.localEulerAngles.z, 1);
         Assert.Equal(0.3f, radio.vertical, 1);
         Hold(1f, KeyCode.D, KeyCode.S);
         Assert.Equal(new Vector2(1f, 0f), radio.position);
