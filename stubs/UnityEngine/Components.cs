@@ -34,7 +34,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<int, float> floatsById = new Dictionary<int, float>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
@@ -57,7 +56,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetFloat(string name, float value) { floats[name] = value; }
         // A parameter set by the id StringToHash gave is the parameter of that name.
-        public void SetFloat(int id, float value) { string n; if (hashNames.TryGetValue(id, out n)) floats[n] = value; else floatsById[id] = value; }
+        public void SetFloat(int id, float value) { floats[hashNames[id]] = value; }
         static readonly Dictionary<int, string> hashNames = new Dictionary<int, string>();
         public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = unchecked(h * 31 + c); hashNames[h] = name; return h; }
         public void SetInteger(string name, int value) { ints[name] = value; }
