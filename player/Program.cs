@@ -49,9 +49,8 @@ namespace Player
         static uint ReadAppId()
         {
             string file = Path.Combine(AppContext.BaseDirectory, "settings.json");
-            if (!File.Exists(file)) return 0;
             using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                return doc.RootElement.TryGetProperty("SteamAppId", out var id) ? id.GetUInt32() : 0;
+                return doc.RootElement.GetProperty("SteamAppId").GetUInt32();
         }
 
         /// <summary>What the Unity player does at launch: the data folder, then the first scene.</summary>

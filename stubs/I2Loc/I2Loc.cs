@@ -13,7 +13,7 @@ namespace I2.Loc
     {
         static List<string> languages;
         static Dictionary<string, string[]> terms;
-        static string currentLanguage;
+        const string LanguageKey = "I2 Language";
 
         public static List<string> GetAllLanguages()
         {
@@ -21,17 +21,18 @@ namespace I2.Loc
             return new List<string>(languages);
         }
 
-        // Defaults to the first language; setting it re-localizes the Localize components.
+        // The language stored in PlayerPrefs, else the first one; setting it stores it and re-localizes the Localize components.
         public static string CurrentLanguage
         {
             get
             {
                 Load();
-                if (currentLanguage == null && languages.Count > 0)
+                string stored = PlayerPrefs.GetString(LanguageKey);
+                if (languages.Contains(stored))
                 {
-                    currentLanguage = languages[0];
+                    return stored;
                 }
-                return currentLanguage;
+                return languages.Count > 0 ? languages[0] : null;
             }
             set
             {
@@ -40,7 +41,7 @@ namespace I2.Loc
                 {
                     return;
                 }
-                currentLanguage = value;
+                PlayerPrefs.SetString(LanguageKey, value);
                 foreach (Localize localize in Object.FindObjectsOfType<Localize>())
                 {
                     localize.OnLocalize();

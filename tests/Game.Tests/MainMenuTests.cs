@@ -11,9 +11,9 @@ namespace Game.Tests
 {
     public class MainMenuTests : GameTest
     {
-        void StartMenu(uint steamAppId = 480)
+        void StartMenu()
         {
-            Program.Start(dataPath, steamAppId);
+            Program.Start(dataPath, 480);
             Engine.Run(25f);
         }
 
@@ -169,6 +169,15 @@ namespace Game.Tests
             Assert.Equal(0, QualitySettings.GetQualityLevel());
             Assert.Equal(0.9f, AudioListener.volume, 3);
             Assert.Equal("Russian", I2.Loc.LocalizationManager.CurrentLanguage);
+
+            Restart();
+            StartMenu();
+            Tap("down");
+            Tap("down");
+            Tap("enter");
+            Tap("down");
+            Tap("down");
+            Assert.Equal("MainMenu: settings, Language: Russian", Program.Screen());
         }
 
         [Fact]
@@ -197,15 +206,13 @@ namespace Game.Tests
             Assert.True(Engine.QuitRequested);
         }
 
-        [Theory]
-        [InlineData(480u)]
-        [InlineData(0u)]
-        public void SecondStart_FindsTheSavedProfileAndShowsContinue(uint steamAppId)
+        [Fact]
+        public void SecondStart_FindsTheSavedProfileAndShowsContinue()
         {
-            StartMenu(steamAppId);
+            StartMenu();
             CoreManager.OnStartLevel(4, 1);
             Restart();
-            StartMenu(steamAppId);
+            StartMenu();
 
             Assert.True(Find<Toggle>("Continue").gameObject.activeSelf);
             Assert.Equal(4, CoreManager.profile.lastLevel);
