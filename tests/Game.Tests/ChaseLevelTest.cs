@@ -217,7 +217,7 @@ namespace Game.Tests
             var hint = Ui("HintCar").AddComponent<HintController>();
             Set(hint, "image", Ui("HintImage").AddComponent<Image>());
             Set(manager, "playerDamageCoefficient", 1f);
-            Set(manager, "screams", new[] { Clip() });
+            Set(manager, "screams", new[] { AudioClip.Create("scream", 1f) });
             Set(manager, "playerInCarPostionController", position);
             Set(manager, "blackPanel", blackPanel);
             Set(manager, "carSpawner", spawner);
@@ -251,6 +251,13 @@ namespace Game.Tests
             AimAt(target.transform.position);
             Tap(KeyCode.Mouse0);
             Run(2.5f);
+        }
+
+        /// <summary>Shoots the crew member in the head until he is dead.</summary>
+        protected static void Kill(string crew)
+        {
+            var head = Spawned(crew).transform.Find("Head");
+            for (int i = 0; i < 2 && head.GetComponentInParent<TalibanDamage>().enabled; i++) ShootAt(head.gameObject);
         }
 
         /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>

@@ -11,12 +11,6 @@ namespace Game.Tests
             BuildChase<ManagerLvl5Scene1>("Lvl5Scene1", m => { Set(m, "enemyCars", Waves(waves)); Set(m, "month", Ui("Month").AddComponent<UnityEngine.UI.Text>()); });
         }
 
-        static void Kill(string crew)
-        {
-            var head = Spawned(crew).transform.Find("Head");
-            for (int i = 0; i < 2 && head.GetComponentInParent<TalibanDamage>().enabled; i++) ShootAt(head.gameObject);
-        }
-
         [Fact]
         public void Cars_ComeInWaveOrder_CrewsFireAndReload_ADeadCrewsCarDrivesOffForTheNext()
         {
@@ -35,7 +29,7 @@ namespace Game.Tests
             }
             Assert.True(hpImgHummer.fillAmount < 1f);
             Assert.Equal(-3, animator.GetInteger("Talib"));
-            Assert.NotEmpty(manager.GetComponent<AudioSource>().oneShots);
+            Assert.Contains(manager.GetComponent<AudioSource>().oneShots, clip => clip.name == "scream");
 
             Kill("Talib");
             Assert.True(RunUntil(() => Spawned("Gunner") != null, 5f));

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DorvoTec;
 using DorvoTec.Scripting;
 using UnityEngine;
@@ -135,10 +137,21 @@ namespace Game.Tests
             Range();
             Run(1.5f);
             Can();
-            Tap(KeyCode.Mouse0);
-            Play(3f);
-            var sub = new subtitlesLvl2();
-            Assert.Equal(ManagerLvlBase.GetString(sub.scene4_left0) + 5 + ManagerLvlBase.GetString(sub.scene4_left1), Shown);
+            // The two halves of the "targets left" line get terms of their own (test data); the shipped ones come back after.
+            var terms = typeof(I2.Loc.LocalizationManager).GetField("terms", BindingFlags.NonPublic | BindingFlags.Static);
+            I2.Loc.LocalizationManager.GetAllLanguages();
+            object shipped = terms.GetValue(null);
+            terms.SetValue(null, new Dictionary<string, string[]> { { "Subtitles/Lvl2/left001", new[] { "Cans left: " } }, { "Subtitles/Lvl2/left002", new[] { " of ten" } } });
+            try
+            {
+                Tap(KeyCode.Mouse0);
+                Play(3f);
+            }
+            finally
+            {
+                terms.SetValue(null, shipped);
+            }
+            Assert.Equal("Cans left: 5 of ten", Shown);
             for (int i = 1; i < 10; i++)
             {
                 Can();

@@ -64,14 +64,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Ending_FiveNeedlessKillsLoseTheDevil()
+        public void Ending_FiveCrewsShotLoseTheDevil()
         {
-            Build(100, "Talib01:1");
-            var manager = Object.FindObjectOfType<ManagerLvl8Scene1>();
-            for (int i = 0; i < 5; i++) manager.KillTalib();
-            Engine.Call(manager, "HideFon");
-            Run(10f);
+            Build(0, "Talib01:5");
+            GameObject shot = null;
+            for (int crew = 0; crew < 5; crew++)
+            {
+                Assert.True(RunUntil(() => Spawned("Talib") != null && Spawned("Talib") != shot, 25f));
+                shot = Spawned("Talib");
+                Kill("Talib");
+            }
+            Assert.True(RunUntil(() => Spawned("FakeRpg") != null, 10f));
+            Tap(KeyCode.Mouse0);
+            Run(0.5f);
+            Spawned("FakeRpg").GetComponent<FakeRocketMove>().GoRocket();
+            Run(21f);
 
+            Assert.Empty(Engine.Exceptions);
             Assert.DoesNotContain("devil", Achievements());
             Assert.Equal("Lvl9Scene1", SceneName);
         }

@@ -231,7 +231,9 @@ public class Level9Tests : LevelTest
         var mash = Spawn<QTEFastClick>("Mash", q =>
         {
             q.gameObject.AddComponent<Animator>();
-            Set(q, "progressBar", Ui("Bar").AddComponent<Image>());
+            var bar = Ui("Bar").AddComponent<Image>();
+            bar.fillAmount = 0.5f; // half full, as the scene starts it: untapped, it runs empty before the time is up
+            Set(q, "progressBar", bar);
             Set(q, "button", Ui("Button").AddComponent<Image>());
             Set(q, "time", 2f); Set(q, "speed", 0.4f); Set(q, "clickPower", 0.1f);
             Set(q, "eventOnSuccess", 12); Set(q, "eventOnFail", 13);

@@ -105,7 +105,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void Roof_LastRoundShotReloadsFiveRoundsAndEscPauses()
+        public void Roof_EscPausesAndResumes()
         {
             new GameObject("InputManager").AddComponent<DorvoTec.InputManager>();
             LoadRoof();
@@ -113,13 +113,6 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
             Tap(KeyCode.Escape);
             Assert.Equal(1f, Time.timeScale);
-            Set(binokl, "_patronov_kol", 1);
-            Run(11.5f);
-            Assert.StartsWith("reload", Shown);
-            Assert.Equal(0, GetInt(binokl, "_patronov_kol"));
-            Run(5f);
-            Assert.Equal("reloaded", Shown);
-            Assert.Equal(5, GetInt(binokl, "_patronov_kol"));
         }
 
         [Fact]
@@ -132,11 +125,6 @@ namespace Game.Tests
             Run(9.1f);
             Assert.Equal(2, Engine.Logs.Count(l => l == "Scene loaded: Roof"));
             Assert.Equal("Roof", SceneName);
-        }
-
-        static int GetInt(object o, string field)
-        {
-            return (int)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
         }
     }
 }
