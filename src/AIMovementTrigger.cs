@@ -6,8 +6,8 @@ public class AIMovementTrigger : MonoBehaviour {
     {
         if (other.tag == "NPC")
         {
-            other.GetComponent<AIController>().StepEnd(AIController.Step.EStepType.Move);
             other.GetComponent<Animator>().SetBool("Walk", false);
+            other.GetComponent<AIController>().StepEnd(AIController.Step.EStepType.Move);
         }
     }
 }

@@ -243,6 +243,11 @@ public class AutoMovement : MonoBehaviour
         {
             TurnRightAI(withMove);
         }
+        else if (movementController.IsTurnedVertically())
+        {
+            movementController.SetMoveForTurn(withMove);
+            movementController.TurnTo180();
+        }
         else
         {
             TurnLeftAI(withMove);

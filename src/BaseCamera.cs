@@ -54,7 +54,7 @@ public abstract class BaseCamera : MonoBehaviour
 
     protected BaseCamera.CameraCollisionType CheckOutOfCameraScene(Rect mainstage, Rect camera)
     {
-        Vector2 LDPoint = new Vector2(camera.x, camera.y + camera.height);
+        Vector2 LDPoint = new Vector2(camera.x, camera.y - camera.height);
         Vector2 RUPoint = new Vector2(camera.x + camera.width, camera.y);
         return CheckOutOfCameraScene(mainstage, LDPoint, RUPoint);
     }

@@ -13,7 +13,7 @@ public class Bounds2D : MonoBehaviour
     private Transform endPoint;
 
     [HideInInspector]
-    public Rect Rect => new Rect(new Vector2(startPoint.position.x, endPoint.position.y), 
+    public Rect Rect => new Rect(new Vector2(startPoint.position.x, startPoint.position.y), 
         new Vector2(endPoint.position.x - startPoint.position.x, endPoint.position.y - startPoint.position.y));
 
     public bool Collision(Vector2 point)

@@ -29,7 +29,7 @@ public class CorrectRig : MonoBehaviour
     float x1, y1, z1;
     float x2, y2, z2;
     float x3, y3, z3;
-    float Velocity;
+    float[] Velocity = new float[9];
     void Start()
     {
     }
@@ -79,12 +79,12 @@ public class CorrectRig : MonoBehaviour
             // exactly 0.3; State 13 sets targets but applies none here.
             if (State == 10 || (Forward < 0.3 && State == 0) || (Forward > 0.3 && State == 0))
             {
-                x1 = Mathf.SmoothDamp(x1, xyz1[0], ref Velocity, smoothTime);
-                y1 = Mathf.SmoothDamp(y1, xyz1[1], ref Velocity, smoothTime);
-                z1 = Mathf.SmoothDamp(z1, xyz1[2], ref Velocity, smoothTime);
-                x2 = Mathf.SmoothDamp(x2, xyz2[0], ref Velocity, smoothTime);
-                y2 = Mathf.SmoothDamp(y2, xyz2[1], ref Velocity, smoothTime);
-                z2 = Mathf.SmoothDamp(z2, xyz2[2], ref Velocity, smoothTime);
+                x1 = Mathf.SmoothDamp(x1, xyz1[0], ref Velocity[0], smoothTime);
+                y1 = Mathf.SmoothDamp(y1, xyz1[1], ref Velocity[1], smoothTime);
+                z1 = Mathf.SmoothDamp(z1, xyz1[2], ref Velocity[2], smoothTime);
+                x2 = Mathf.SmoothDamp(x2, xyz2[0], ref Velocity[3], smoothTime);
+                y2 = Mathf.SmoothDamp(y2, xyz2[1], ref Velocity[4], smoothTime);
+                z2 = Mathf.SmoothDamp(z2, xyz2[2], ref Velocity[5], smoothTime);
                 Quaternion rqqq = Quaternion.Euler(x1, y1, z1);
                 RCollarbone.localRotation = rqqq;
                 // The left collarbone is optional; the right collarbone and right forearm must be
@@ -99,9 +99,9 @@ public class CorrectRig : MonoBehaviour
             xyz3[1] = -9f;
             xyz3[2] = -38f;
 
-            x3 = Mathf.SmoothDamp(x3, xyz3[0], ref Velocity, smoothTime);
-            y3 = Mathf.SmoothDamp(y3, xyz3[1], ref Velocity, smoothTime);
-            z3 = Mathf.SmoothDamp(z3, xyz3[2], ref Velocity, smoothTime);
+            x3 = Mathf.SmoothDamp(x3, xyz3[0], ref Velocity[6], smoothTime);
+            y3 = Mathf.SmoothDamp(y3, xyz3[1], ref Velocity[7], smoothTime);
+            z3 = Mathf.SmoothDamp(z3, xyz3[2], ref Velocity[8], smoothTime);
             // The forearm gets the fixed angles directly each frame, not a smoothed value.
             Quaternion qqq = Quaternion.Euler(xyz3[0], xyz3[1], xyz3[2]);
             RForeArm.localRotation = qqq;

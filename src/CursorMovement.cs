@@ -86,11 +86,13 @@ public class CursorMovement : MonoBehaviour
 
     public void Hide()
     {
+        hidden = true;
         cursor.GetComponent<UnityEngine.UI.Image>().CrossFadeAlpha(0, 0.5f, true);
     }
 
     public void Show()
     {
+        hidden = false;
         cursor.GetComponent<UnityEngine.UI.Image>().CrossFadeAlpha(1, 0.5f, true);
         DorvoTec.InputManager.DropCursor();
     }

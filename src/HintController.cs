@@ -20,6 +20,7 @@ public class HintController : MonoBehaviour {
 
     public void Show()
     {
+        StopAllCoroutines();
         image.CrossFadeAlpha(1f, 0.3f, false);
         if (textBtn == null)
             return;

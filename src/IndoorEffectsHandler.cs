@@ -115,9 +115,9 @@ public class IndoorEffectsHandler : MonoBehaviour
         }
 
         // Sprite index 6 is the progress gauge, so at least seven sprites are required. The loop
-        // ends when its red drops below 0.15, which the default target of 0.08 reaches. At 60 fps
+        // ends when its red comes within 0.07 of the target red (0.15 for the default 0.08). At 60 fps
         // each frame closes about 1.7% of the remaining gap.
-        while (fadingSprites[6].color.r > 0.15f) // random sprite
+        while (fadingSprites[6].color.r > (useCustomColor ? customColor.r : 0.08f) + 0.07f) // random sprite
         {
             foreach (var sprite in fadingSprites)
             {
@@ -206,10 +206,10 @@ public class IndoorEffectsHandler : MonoBehaviour
     {
         if (fadingSprites.Length == 0) yield break;
 
-        // The control sprite for fading out is the first one whose red is not exactly 1. If every
-        // sprite is still white, the scene is already outdoors and the coroutine exits.
+        // The control sprite for fading out is the first one, not listed as never fading, whose red
+        // is not exactly 1. If there is none, the scene is already outdoors and the coroutine exits.
         int pointerToControlSprite = 0;
-        while (pointerToControlSprite < fadingSprites.Length && fadingSprites[pointerToControlSprite].color.r == 1) pointerToControlSprite++;
+        while (pointerToControlSprite < fadingSprites.Length && (fadingSprites[pointerToControlSprite].color.r == 1 || Array.FindIndex(neverFadingObjects, s => fadingSprites[pointerToControlSprite] == s) > -1)) pointerToControlSprite++;
 
         if (pointerToControlSprite == fadingSprites.Length) yield break;
 

@@ -179,6 +179,7 @@ public class PuzzlePartController : MonoBehaviour, PuzzlePartController.IDragabl
     public void OnBeginDrag(PointerEventData eventData)
     {
         if (onPosition) return;
+        StopAllCoroutines();
         puzzleController.PuzzlePartDrag();
         transform.localScale = transform.localScale * 1.1f;
         transform.SetSiblingIndex(transform.parent.childCount -1);

@@ -100,10 +100,10 @@ public class QTEController : MonoBehaviour
 
             if (listen && Time.time - qteSettings.timeForKey > lastTimeAppeared)
             {
-                animator.SetTrigger(TRIGGER_FAIL);
-                audioSource.PlayOneShot(fail);
                 if (Time.time - qteSettings.timeForKey > lastTimeAppeared + 0.12f)
                 {
+                    animator.SetTrigger(TRIGGER_FAIL);
+                    audioSource.PlayOneShot(fail);
                     listen = false;
                     curFailCount++;
                     if (curFailCount > qteSettings.failsCount)

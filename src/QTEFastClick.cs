@@ -26,11 +26,13 @@ public class QTEFastClick : MonoBehaviour
     private bool started;
     
     private float currentTime;
+    private float startFill;
 
 
     private void Start()
     {
         animator = GetComponent<Animator>();
+        startFill = progressBar.fillAmount;
     }
 
     public void StartQTE()
@@ -39,6 +41,7 @@ public class QTEFastClick : MonoBehaviour
         animator.SetTrigger("Show");
         started = true;
         currentTime = 0f;
+        progressBar.fillAmount = startFill;
     }
     public void StartQTE(QTEController.QTEKeyInfo keyInfo)
     {
@@ -47,6 +50,7 @@ public class QTEFastClick : MonoBehaviour
         animator.SetTrigger("Show");
         started = true;
         currentTime = 0f;
+        progressBar.fillAmount = startFill;
     }
 
     public void StopQTE()

@@ -51,6 +51,7 @@ public class QTESequencer : MonoBehaviour
 
     public void ToNextScene(PlayableDirector d)
     {
+        d.stopped -= ToNextScene;
         UpgradeSequencePostion();
         ToNextScene();
     }

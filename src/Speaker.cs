@@ -28,6 +28,7 @@ public class Speaker : MonoBehaviour
     {
         if (gameObject.activeInHierarchy) {
             animator.SetBool("Speak", true);
+            StopAllCoroutines();
             StartCoroutine(WaitForStop(time));
         }
     }

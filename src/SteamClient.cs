@@ -94,10 +94,12 @@ public class SteamClient : MonoBehaviour,IPlatformClient
                     string loadedText = saveFile.ReadAllText();
                     PlayerPrefs.SetString("profile1", loadedText);
                     CoreManager.ReadSave();
+                    AudioListener.volume = CoreManager.profile.volume * 0.01f;
                     Debug.Log("Steam cloud profile: " + loadedText); 
                 }, 
                 (fail) => {
                     CoreManager.ReadSave();
+                    AudioListener.volume = CoreManager.profile.volume * 0.01f;
                     Debug.Log("Local profile");
                 });
             }

@@ -15,9 +15,11 @@ public class TextMeshWrapper : MonoBehaviour
 
 	private void Update()
 	{
-		if (textMesh.text.Length != symbolCount && textMesh.text.Length > maxLengh)
+		int lineStart = textMesh.text.LastIndexOf('\n') + 1;
+		if (textMesh.text.Length != symbolCount && textMesh.text.Length - lineStart > maxLengh)
 		{
-			for (int num = maxLengh; num > 0; num--)
+			symbolCount = textMesh.text.Length;
+			for (int num = lineStart + maxLengh; num > lineStart; num--)
 			{
 				if (textMesh.text[num] == ' ')
 				{
@@ -25,7 +27,6 @@ public class TextMeshWrapper : MonoBehaviour
 					break;
 				}
 			}
-			symbolCount = textMesh.text.Length;
 		}
 	}
 }

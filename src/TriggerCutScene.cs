@@ -32,16 +32,16 @@ public class TriggerCutScene : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             PlayCutscene(other.GetComponent<MovementController>());
-        }
 
-        if (eventId > 0)
-        {
-            FindObjectOfType<DorvoTec.Scripting.ManagerLvlBase>().EventAdd(eventId);
-        }
+            if (eventId > 0)
+            {
+                FindObjectOfType<DorvoTec.Scripting.ManagerLvlBase>().EventAdd(eventId);
+            }
 
-        if (startPosition != Vector3.zero)
-        {
-            other.transform.localPosition = startPosition;
+            if (startPosition != Vector3.zero)
+            {
+                other.transform.localPosition = startPosition;
+            }
         }
     }
 

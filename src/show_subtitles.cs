@@ -76,6 +76,11 @@ public class show_subtitles : MonoBehaviour
 				up_line2 = StartCoroutine(UPline2());
 				return;
 			}
+			else if (up_line2 != null)
+			{
+				phrase_save = phrase;
+				return;
+			}
 		}
 
 		time_show_line1 = phrase.Length * show_char;

@@ -59,9 +59,28 @@ namespace Game.Tests
             mesh.text = "ee ffff ggg";
             Run(0.1f);
             Assert.Equal("ee ffff\n ggg", mesh.text);
+            mesh.text += " hhhh iiii";
+            Run(0.1f);
+            Assert.Equal("ee ffff\n ggg hhhh\n iiii", mesh.text);
             mesh.text = "short";
             Run(0.1f);
             Assert.Equal("short", mesh.text);
+        }
+
+        [Fact]
+        public void SubtitleTable_ANewLinePushesTheShownOneDown_AThirdDuringTheSlideIsShownNextForItsTime()
+        {
+            ((RectTransform)subtitles.transform.Find("line2")).anchoredPosition = new Vector2(0, 35);
+            Run(0.1f);
+            subtitles.SetText("first");
+            Run(0.1f);
+            subtitles.SetText("second");
+            subtitles.SetText("the third line");
+            Assert.Equal("first", subtitles.transform.Find("line2").GetComponent<Text>().text);
+            Run(0.6f);
+            Assert.Equal("the third line", Subtitle);
+            Run(0.8f);
+            Assert.Equal("the third line", Subtitle);
         }
 
         [Fact]

@@ -75,9 +75,10 @@ namespace Game.Tests
                 r.RForeArm = new GameObject("RForeArm").transform;
                 r.xyz1 = new float[3]; r.xyz2 = new float[3]; r.xyz3 = new float[3];
             });
-            Run(0.1f);
-            Assert.False(Near(Quaternion.Euler(-12.7f, 100.6f, 10.1f), rig.LCollarbone.localRotation));
-            // The nine eases share one velocity, so they wander before they settle.
+            // Each angle eases on its own velocity, so all cover the same share of their way each frame.
+            float share = 0f, velocity = 0f;
+            for (int i = 0; i < 10; i++) { Engine.Step(0.1f); share = Mathf.SmoothDamp(share, 1f, ref velocity, 1f); }
+            Assert.True(Near(Quaternion.Euler(-12.7f * share, 100.6f * share, 10.1f * share), rig.LCollarbone.localRotation));
             Engine.Run(150f, 0.1f);
             Assert.True(Near(Quaternion.Euler(26.4f, -101.2f, 12.1f), rig.RCollarbone.localRotation));
             Assert.True(Near(Quaternion.Euler(-12.7f, 100.6f, 10.1f), rig.LCollarbone.localRotation));

@@ -165,7 +165,12 @@ namespace Game.Tests
                 timeline.duration = 2;
                 Set(c, "timeline", timeline);
                 Set(c, "eventId", 12);
+                Set(c, "startPosition", new Vector3(3, 0, 0));
             });
+            var prop = new GameObject("Crate").AddComponent<BoxCollider>();
+            cut.SendMessage("OnTriggerEnter", prop);
+            Assert.Empty(manager.events);
+            Assert.Equal(Vector3.zero, prop.transform.localPosition);
             cut.SendMessage("OnTriggerEnter", col);
             Run(1f);
             Assert.Equal(PlayState.Playing, cut.GetComponent<PlayableDirector>().state);

@@ -218,9 +218,9 @@ namespace Game.Tests
             // Letters by the keyboard cursor: the cursor is put on a letter, use held drags it to its slot.
             var cursor = Box("Cursor", Vector2.zero);
             cursor.gameObject.AddComponent<Image>();
-            cursor.gameObject.AddComponent<CursorMovement>();
+            var cursorMovement = cursor.gameObject.AddComponent<CursorMovement>();
             Run(0.1f);
-            for (int i = 0; i < 18; i++)
+            void CursorDrag(int i)
             {
                 Input.mousePosition = letters[(Sym)i].transform.position;
                 Run(0.1f);
@@ -231,6 +231,11 @@ namespace Game.Tests
                 Input.Release(KeyCode.E);
                 Run(0.1f);
             }
+            // Hidden, as its Start leaves it, the cursor drags nothing; the level shows it with the puzzle.
+            CursorDrag(0);
+            Assert.True(string.IsNullOrEmpty(slots[0].GetComponentInChildren<Text>().text));
+            cursorMovement.Show();
+            for (int i = 0; i < 18; i++) CursorDrag(i);
             Assert.Equal("R", slots[17].GetComponentInChildren<Text>().text);
             Assert.Contains("morse", Achievements());
             Assert.Contains(16, level.events);

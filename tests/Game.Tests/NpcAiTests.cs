@@ -72,6 +72,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Npc_ReachingATriggerWithAnotherMoveNextWalksOn()
+        {
+            BuildMother();
+            var steps = (List<Step>)typeof(AIController).GetField("m_Steps", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mother);
+            steps.Insert(2, new Step { type = Step.EStepType.Move, target = steps[1].target });
+            var trigger = Spawn<AIMovementTrigger>("MoveTrigger");
+            Run(0.1f);
+            mother.SleepEnd();
+            trigger.gameObject.SendMessage("OnTriggerEnter", collider);
+            Assert.Equal(Step.EStepType.Move, Current);
+            Assert.True(animator.GetBool("Walk"));
+        }
+
+        [Fact]
         public void HeadIk_SwitchesOnInAnEventZoneAndOffAfterTheHideAnimation()
         {
             var joe = Spawn<Ik>("Joe");

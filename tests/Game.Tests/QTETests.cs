@@ -21,6 +21,7 @@ public class QTETests : LevelTest
     }
 
     readonly List<string> results = new List<string>();
+    readonly AudioClip failClip = AudioClip.Create("fail", 1f);
     readonly QTEController.QTEKeyInfo[] keys;
 
     public QTETests()
@@ -45,6 +46,7 @@ public class QTETests : LevelTest
             Set(q, "keys", keys);
             Set(q, "qteSettings", settings);
             Set(q, "ignoreWrongButton", ignoreWrong);
+            Set(q, "fail", failClip);
         });
     }
 
@@ -80,6 +82,7 @@ public class QTETests : LevelTest
         Assert.Empty(results);
         Run(0.1f);
         Assert.Equal(new[] { "fail" }, results);
+        Assert.Equal(2, UnityEngine.Object.FindObjectOfType<AudioSource>().oneShots.Count(c => c == failClip));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -118,6 +121,7 @@ public class QTETests : LevelTest
         var mash = Spawn<QTEFastClick>("Mash", q =>
         {
             q.gameObject.AddComponent<Animator>();
+            bar.fillAmount = 0.5f;
             Set(q, "progressBar", bar);
             Set(q, "button", Ui("Button").AddComponent<Image>());
             Set(q, "time", 2f);
@@ -127,7 +131,6 @@ public class QTETests : LevelTest
             Set(q, "eventOnFail", 2);
         });
         Run(0.1f);
-        bar.fillAmount = 0.5f;
         mash.StartQTE(keys[0]);
         for (int i = 0; i < 12; i++) { Hold(KeyCode.Z); Run(0.16f); }
         Assert.Equal(new[] { 1 }, level.events);
@@ -137,6 +140,9 @@ public class QTETests : LevelTest
         Run(3f);
         Assert.Equal(new[] { 1, 2 }, level.events);
         Assert.Equal(0f, bar.fillAmount);
+        mash.StartQTE(keys[0]);
+        Run(0.1f);
+        Assert.Equal(new[] { 1, 2 }, level.events);
     }
 
     [Fact]
