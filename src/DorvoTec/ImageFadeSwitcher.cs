@@ -46,11 +46,11 @@ namespace DorvoTec
 
             SetWaiters();
 
-            if (images.Length >= 1)
+            if (images.Length >= 1 && forwardImage != null)
             {
                 forwardImage.texture = images[0];
             }
-            if (images.Length >= 2)
+            if (images.Length >= 2 && backImage != null)
             {
                 backImage.texture = images[1];
             }
@@ -182,6 +182,7 @@ namespace DorvoTec
                     {
                         backImage.CrossFadeAlpha(images.Length == 1 ? 0f : 1f, appearTime, false);
                     }
+                    StopAllCoroutines();
                     StartCoroutine(Autoswitch());
                 }
                 else

@@ -72,8 +72,10 @@ namespace DorvoTec {
 					x1Key = KeyCode.Joystick1Button2;
 				} else if(curKeyKey == KeyCode.X) {
 					x1Key = KeyCode.Joystick1Button3;
-				} else {
+				} else if(curKeyKey == KeyCode.C) {
 					x1Key = KeyCode.Joystick1Button1;
+				} else {
+					x1Key = curKeyKey;
 				}
 				return Input.GetKey(x1Key);
 			// Default is Mouse Input
@@ -103,7 +105,7 @@ namespace DorvoTec {
 			horizontal = Mathf.Clamp(Input.GetAxis("Horizontal"), -1f, 0.999f);
 			vertical = Mathf.Clamp(Input.GetAxis("Vertical"), -0.999f, 1f);
 			spacePressed = Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.Joystick1Button5);
-			shootPressed = Input.GetMouseButton(0) || Input.GetKey(KeyCode.Joystick1Button7);
+			shootPressed = Input.GetMouseButton(0) || Input.GetAxis("Shoot") > 0f;
 
 			if (horizontal > 0f || horizontal < 0f) {
 				if (onHorizontal != null)
@@ -175,7 +177,7 @@ namespace DorvoTec {
 			}
 
 			// actions
-			if ((Input.GetAxis("Shoot") > 0f && shootAx != 1f) || Input.GetMouseButtonUp(0)) {
+			if ((Input.GetAxis("Shoot") > 0f && shootAx <= 0f) || Input.GetMouseButtonUp(0)) {
 				if (onShoot != null)
 					onShoot();
 			}

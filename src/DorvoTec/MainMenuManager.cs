@@ -377,10 +377,11 @@ namespace DorvoTec
         {
             if (CoreManager.profile.firstLaunch || CoreManager.profile.lastLevel == 0)
             {
-                if (continueButton.gameObject.activeInHierarchy && continueButton.isOn)
+                if (continueButton.gameObject.activeInHierarchy)
                 {
                     continueButton.gameObject.SetActive(false);
-                    newGameButton.isOn = true;
+                    if (continueButton.isOn)
+                        newGameButton.isOn = true;
                 }
             }
             else if (!continueButton.gameObject.activeInHierarchy)

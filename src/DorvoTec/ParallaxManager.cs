@@ -30,8 +30,8 @@ namespace DorvoTec
             if (sp.sprite != null)
             {
                 float sizePerUnit = 1.0f / sp.sprite.pixelsPerUnit;
-                size.x = transform.lossyScale.x * sp.sprite.textureRect.width * sizePerUnit;
-                size.y = transform.lossyScale.y * sp.sprite.textureRect.height * sizePerUnit;
+                size.x = sp.transform.lossyScale.x * sp.sprite.textureRect.width * sizePerUnit;
+                size.y = sp.transform.lossyScale.y * sp.sprite.textureRect.height * sizePerUnit;
             }
             return size;
         }

@@ -139,6 +139,12 @@ namespace DorvoTec.Scripting
 		/// </summary>
 		private bool isExecutingNow;
 
+		/// <summary>
+		/// Whether the player is inside the trigger; a passage that ends with the player gone
+		/// leaves the door off.
+		/// </summary>
+		private bool playerInside;
+
 		private GameObject Solder;
 
 		private GameObject[] Solders;
@@ -337,7 +343,7 @@ namespace DorvoTec.Scripting
 			float scale = scale_out_door;
 			heroTransform.localScale = scale * Vector3.one;
 			in_door = true;
-			enabled = true;
+			enabled = playerInside;
 			autoMovement.SetAutoMovement(on: false);
 			autoMovement.SetBool("MoveInDoor", b: false);
 			playerRigidbody.constraints = (RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionZ);
@@ -348,7 +354,10 @@ namespace DorvoTec.Scripting
 				manager.EventAdd(event_exit_dialog);
 				show_exit_dialog = false;
 			}
-			icon_in.OnAnimation();
+			if (playerInside)
+				icon_in.OnAnimation();
+			else
+				player = null;
 			autoMovement.StopOnAI();
 		}
 
@@ -394,7 +403,8 @@ namespace DorvoTec.Scripting
 			float distance = pos_in_door - pos_out_door;
 			Color colorWall = Color.white;
 			
-			mainCameraGameObject.GetComponent<IndoorEffectsHandler>().FadeIn();
+			if (!deepDoor)
+				mainCameraGameObject.GetComponent<IndoorEffectsHandler>().FadeIn();
 
 			// Runs until the player reaches pos_in_door while col falls from 1 to 0. Example: with
 			// pos_out_door 0, pos_in_door 4, scale_out_door 1 and scale_in_door 0.2, at z 2 col is
@@ -441,12 +451,14 @@ namespace DorvoTec.Scripting
 			// next.
 			in_door = false;
 			
-			if (in_door)
+			if (!playerInside)
+				player = null;
+			else if (in_door)
 				icon_in.OnAnimation();
 			else
 				icon_out.OnAnimation();
 
-			enabled = true;
+			enabled = playerInside;
 			// The enter event fires at most once per door; -1 means none.
 			if (!event_enter_showed && event_enter_dialog != -1)
 			{
@@ -462,6 +474,7 @@ namespace DorvoTec.Scripting
 			{
 				// OnUse and the coroutines act on this stored player.
 				player = other.gameObject;
+				playerInside = true;
 
 				icon_in.OffAnimation(false);
 				icon_out.OffAnimation(false);
@@ -483,7 +496,8 @@ namespace DorvoTec.Scripting
 			if (other.gameObject.tag.Equals("Player"))
 			{
 				// The player is kept while a passage or unlock runs, because UnlockDoor reads it
-				// again to start OutDoor or InDoor.
+				// again to start OutDoor or InDoor; a passage drops it when it ends.
+				playerInside = false;
 				if (!isExecutingNow)
 				{
 					player = null;

@@ -55,7 +55,7 @@ namespace DorvoTec.Scripting
 			{
 				return;
 			}
-			if (Time.time > lastUsedTime + delayForSecondUse)
+			if (!used || Time.time > lastUsedTime + delayForSecondUse)
 			{
 				if (!iconAction.IsShown())
 				{
@@ -74,7 +74,7 @@ namespace DorvoTec.Scripting
 			{
 				return;
 			}
-			if (Time.time > lastUsedTime + delayForSecondUse)
+			if (!used || Time.time > lastUsedTime + delayForSecondUse)
 			{
 				lastUsedTime = Time.time;
 				if (used && usedEventId > 0)

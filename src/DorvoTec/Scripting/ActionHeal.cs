@@ -97,13 +97,13 @@ namespace DorvoTec.Scripting
                             hard_level_pulsometr = hard_level[1];
                             SetLevelPuls(1);
                             manager.EventAdd(event_before_2);
-                            if (animationType == HealingAnimType.sit_heal) autoMovement.Heal(true);
+                            if (animationType == HealingAnimType.sit_heal && autoMovement != null) autoMovement.Heal(true);
                             break;
                         case 1:
                             hard_level_pulsometr = hard_level[2];
                             SetLevelPuls(2);
                             manager.EventAdd(event_before_3);
-                            if (animationType == HealingAnimType.sit_heal) autoMovement.Heal(true);
+                            if (animationType == HealingAnimType.sit_heal && autoMovement != null) autoMovement.Heal(true);
                             break;
                         case 2:
                             manager.EventAdd(event_end);
@@ -194,10 +194,10 @@ namespace DorvoTec.Scripting
             switch (animationType)
             {
                 case HealingAnimType.heal:
-                    autoMovement.Heal(false);
+                    if (autoMovement != null) autoMovement.Heal(false);
                     break;
                 case HealingAnimType.sit_heal:
-                    autoMovement.Heal(true);
+                    if (autoMovement != null) autoMovement.Heal(true);
                     break;
                 case HealingAnimType.cutscene:
 

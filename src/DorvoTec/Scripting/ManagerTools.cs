@@ -185,6 +185,8 @@ namespace DorvoTec.Scripting
             {
                 foreach (Speaker speaker in speakers)
                 {
+                    if (speaker == null)
+                        continue;
                     if (phrase.Contains(speaker.GetName()) && !object.Equals(speaker.gameObject, null))
                     {
                         speaker.Speak(time_sleep);
@@ -299,6 +301,8 @@ namespace DorvoTec.Scripting
             }
             foreach (AudioSource source in allSources)
             {
+                if (musicController.IsMusicSource(source))
+                    continue;
                 source.Stop();
                 source.volume = 1f;
             }

@@ -80,6 +80,8 @@ namespace DorvoTec.Scripting
             pointer++;
             if (pointer == curTema.Length)
             {
+                if (curTema == Tema_2)
+                    return;
                 curTema = Tema_2;
                 pointer = 0;
             }

@@ -37,6 +37,7 @@ namespace DorvoTec.Scripting
                 Dark_bg.GetComponent<Renderer>().material.color = new Color(0, 0, 0, Dark_bg.GetComponent<Renderer>().material.color.a + Time.deltaTime * 0.5f);
                 if (Dark_bg.GetComponent<Renderer>().material.color.a > 1)
                 {
+                    _scene_end = false;
                     if (_pravilno>2)
                     {
                         manager.EventAdd(6);
