@@ -29,7 +29,10 @@ namespace Game.Tests
             var hills = new GameObject("Hills").transform;
             var tiles = new[] { 0f, 4f, 8f }.Select(x => Sprite("Hill", hills, x)).ToArray();
             var layer = new ParallaxManager.Layer { tr = hills, speed = 10 };
-            Spawn<ParallaxManager>("Parallax", p => Set(p, "layers", new List<ParallaxManager.Layer> { layer }));
+            var dune = Sprite("Dune", new GameObject("Dunes").transform, 0);
+            dune.localScale = 3 * Vector3.one;
+            var wide = new ParallaxManager.Layer { tr = dune.parent, speed = 10 };
+            Spawn<ParallaxManager>("Parallax", p => Set(p, "layers", new List<ParallaxManager.Layer> { layer, wide }));
 
             var cloud = Engine.Asset(new GameObject("Cloud"));
             Spawn<PoolManager>("Pool", p => p.prefabs.Add(cloud));
@@ -49,9 +52,11 @@ namespace Game.Tests
 
             var seen = new HashSet<PoolObject>();
             int spawned = 0;
+            float duneX = 0;
             for (int i = 0; i < 100; i++)
             {
                 Run(0.02f);
+                duneX = System.Math.Max(duneX, dune.position.x);
                 var active = Object.FindObjectsOfType<PoolObject>();
                 spawned += active.Count(p => !seen.Contains(p) || p.transform.position.x < -9.5f);
                 seen.UnionWith(active);
@@ -64,6 +69,8 @@ namespace Game.Tests
             Assert.InRange(xs[2], 0f, 9.9f);
             Assert.Equal(4f, xs[1] - xs[0], 3);
             Assert.Equal(4f, xs[2] - xs[1], 3);
+            // The tile three units wide wraps only once its left edge has passed the view's right one (8.9).
+            Assert.InRange(duneX - 1.5f, 8.9f, 10.5f);
 
             Assert.Equal(images[1], back.texture);
             Assert.Equal(new[] { 0f, 1f }, new[] { forward.canvasRenderer.GetAlpha(), back.canvasRenderer.GetAlpha() });

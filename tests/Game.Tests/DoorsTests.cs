@@ -91,6 +91,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeepDoor_KeepsTheStreetLook_AHeroWhoLeftDuringThePassageCannotUseItFromAfar()
+        {
+            for (int i = 0; i < 7; i++) Sprite("street" + i);
+            var door = Door();
+            Set(door, "deepDoor", true);
+            Run(0.1f);
+            door.SendMessage("OnTriggerEnter", hero.GetComponent<Collider>());
+            Tap(KeyCode.E);
+            HealingTests.EndTurn(hero);
+            door.SendMessage("OnTriggerExit", hero.GetComponent<Collider>());
+            Walk(0.1f);
+            Assert.False(door.in_door);
+            Run(5f);
+            Assert.False(indoorCamera.enabled);
+            Assert.All(door.GetComponentsInChildren<IconAction>(), i => Assert.False(i.IsShown()));
+            Tap(KeyCode.E);
+            Run(0.1f);
+            Assert.False(hero.GetComponent<MovementController>().IsAutoMovement());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void LockedDoor_OpensOnlyWithItsKeyAndAFewSpritesFadeNothing()
         {
             var door = Door("key");

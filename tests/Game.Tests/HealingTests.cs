@@ -51,7 +51,7 @@ namespace Game.Tests
         GameObject hero;
         Probe manager;
 
-        void Scene(int[] win, int[] lost)
+        void Scene(int[] win, int[] lost, bool pulling = false)
         {
             manager = Camera.main.gameObject.AddComponent<Probe>();
             monitor = Spawn<PulseMonitor>("PulseMonitor");
@@ -65,6 +65,7 @@ namespace Game.Tests
                 h.score_lost_lvl = lost;
                 h.speed_lvl = new[] { 60, 60, 60 };
                 h.hard_level = new[] { 0, 1, 2 };
+                h.isPulling = pulling;
             });
             hero = Hero();
             Run(0.1f);
@@ -118,6 +119,18 @@ namespace Game.Tests
             Tap(KeyCode.E);
             Run(0.5f);
             Assert.Equal(new[] { 3, 5, 3 }, manager.events);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void Heal_WhilePullingStartsWithoutTurningTheHero()
+        {
+            Scene(new[] { 1, 1, 1 }, new[] { 3, 3, 3 }, pulling: true);
+            Tap(KeyCode.E);
+            Run(0.5f);
+            Assert.True(heal.GetComponent<AudioSource>().isPlaying);
+            Assert.Equal(new[] { 3 }, manager.events);
+            Assert.False(hero.GetComponent<MovementController>().IsAutoMovement());
             Assert.Empty(Engine.Exceptions);
         }
 

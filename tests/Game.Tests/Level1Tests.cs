@@ -227,6 +227,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClassTest_TheEndFadeRaisesItsEventOnce()
+        {
+            var level = Camera.main.gameObject.AddComponent<Probe>();
+            var result = Camera.main.gameObject.AddComponent<Result>();
+            result.Di_text = new GameObject("Di_text").AddComponent<TextMesh>();
+            result.Di_bg = new GameObject("Di_bg");
+            result.Di_bg.AddComponent<MeshRenderer>();
+            result.Dark_bg = new GameObject("Dark_bg");
+            result.Dark_bg.AddComponent<MeshRenderer>();
+            result._pravilno = 3;
+            result._scene_end = true;
+            Run(3f);
+            Assert.Equal(new[] { 6 }, level.events);
+        }
+
+        [Fact]
         public void ClassTest_TwoRightIsAnF_MarksTheWrongAnswersAndRetakesTheTest()
         {
             Scene("Lvl1Scene6", () => ClassTest());

@@ -30,5 +30,20 @@ namespace Game.Tests
             Assert.Equal(new[] { 7 }, level.events);
             Assert.Equal(0f, blackPanel.color.a);
         }
+
+        [Fact]
+        public void PadTrigger_ShootsOncePerPressHeldPartwayOrFully()
+        {
+            Spawn<InputManager>("GlobalSingltones");
+            int shots = 0;
+            InputManager.onShoot += () => shots++;
+            Input.SetAxis("Shoot", 0.5f);
+            Run(0.2f);
+            Input.SetAxis("Shoot", 0f);
+            Run(0.1f);
+            Input.SetAxis("Shoot", 1f);
+            Run(0.2f);
+            Assert.Equal(2, shots);
+        }
     }
 }

@@ -77,6 +77,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StopDialogInComics_StopsTheSoundsButTheMusicPlaysOn()
+        {
+            var tools = Tools();
+            var sound = new GameObject("Sound").AddComponent<AudioSource>();
+            sound.clip = AudioClip.Create("rain", 100f);
+            sound.Play();
+            Run(1f);
+            level.StartCoroutine(tools.StopDialogInComicsOnly());
+            Run(1f);
+            Assert.False(sound.isPlaying);
+            Assert.True(first.isPlaying);
+        }
+
+        [Fact]
         public void SubtitlesOff_HideTheTableButTheDialogGoesOn()
         {
             var tools = Tools();
