@@ -127,6 +127,7 @@ public class ManagerLvl9Scene2 : ManagerLvlBase
                 pistolEnable.SetActive(true);
                 shooter.enabled = true;
                 movementController.SetCutscene(false);
+                confrontationStartPos = joeAnimator.transform.position;
                 break;
             case 4:
                 if (!shooter.enabled)

@@ -24,12 +24,13 @@ public class SandstormShooter : MonoBehaviour
     private Vector3 shakeMod;
     private ManagerLvlBase manager;
     private AudioSource aSource;
+    private System.Action shoot;
 
     private void Start()
     {
         aSource = GetComponent<AudioSource>();
         manager = FindObjectOfType<ManagerLvlBase>();
-        InputManager.onShoot += () =>
+        InputManager.onShoot += shoot = () =>
         {
             if (!aim.gameObject.activeSelf)
                 return;
@@ -56,14 +57,21 @@ public class SandstormShooter : MonoBehaviour
         SetCursorPosition();
     }
 
+    private void OnEnable()
+    {
+        if (shoot != null)
+            InputManager.onShoot += shoot;
+    }
+
     private void OnDisable()
     {
-        InputManager.onShoot = null;
+        InputManager.onShoot -= shoot;
     }
 
     public void DisableCursor()
     {
         aim.gameObject.SetActive(false);
+        enabled = false;
     }
 
     IEnumerator ShakeRandom()

@@ -262,13 +262,14 @@ public class Level9Tests : LevelTest
         Input.Release(KeyCode.W);
         Assert.True(talib.gameObject.activeSelf);
         Assert.True(joe.IsTriggerSet("Gun"));
+        joe.transform.position = new Vector3(0f, 0f, 40f); // where the walk took him
         level2.EventAdd(3);
         Run(0.1f);
         for (int shot = 0; shot < 8; shot++) { Tap(KeyCode.Mouse0); Run(0.3f); }
         Assert.Same(aims[0], aim.sprite);
         Assert.True(aim.GetComponent<Animator>().GetBool("NoBullets"));
         Assert.Equal(7, GameObject.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("Shell")));
-        joe.transform.position = new Vector3(0f, 0f, walked); // where the walk's root motion took him
+        joe.transform.position = new Vector3(0f, 0f, 40f + walked); // where the shooting's root motion took him
         level2.EventAdd(5); // the end of the shooting
     }
 
@@ -343,6 +344,26 @@ public class Level9Tests : LevelTest
         Assert.Equal(2, builds);
         Assert.Equal("Lvl9Scene2", SceneName);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Pistol_DisabledLeavesOtherShootersAndShootsAgainWhenEnabled_DisabledCursorStaysHidden()
+    {
+        Spawn<InputManager>("GlobalSingltones");
+        BuildScene2(false);
+        var pistol = GameObject.FindObjectOfType<SandstormShooter>();
+        int others = 0;
+        InputManager.onShoot += () => others++;
+        pistol.enabled = true;
+        Run(0.1f);
+        pistol.enabled = false;
+        pistol.enabled = true;
+        Tap(KeyCode.Mouse0);
+        Assert.Equal(1, others);
+        Assert.Single(GameObject.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Shell"));
+        pistol.DisableCursor();
+        Run(0.1f);
+        Assert.False(aim.gameObject.activeSelf);
     }
 
     [Fact]
