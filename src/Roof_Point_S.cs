@@ -68,6 +68,7 @@ public class Roof_Point_S : MonoBehaviour
             {
                 Gameover_obj.transform.localPosition = new Vector3(0, 0, 1.1f);
                 StartCoroutine(GetComponent<Roof_Start>().Sms_gameover());
+                enabled = false;
             }
         }
 

@@ -33,6 +33,7 @@ namespace Radio
 		private float   batteryLife;
 
 		private Coroutine signalAnimation;
+		private Coroutine batteryAnimation;
 		private bool signal;
 		private void Update()
 		{
@@ -57,7 +58,9 @@ namespace Radio
 		}
 		public void StartBattery()
 		{
-			StartCoroutine(BatteryAnimation());
+			// As with the signal blink, only one battery loop runs.
+			if (batteryAnimation != null) StopCoroutine(batteryAnimation);
+			batteryAnimation = StartCoroutine(BatteryAnimation());
 		}
 		public void StopBattery()
 		{
@@ -111,6 +114,8 @@ namespace Radio
 					battery[1].gameObject.SetActive(true);
 					battery[0].gameObject.SetActive(true);
 					battery[0].color = Color.white;
+					battery[1].CrossFadeAlpha(1f, 0f, false);
+					battery[0].CrossFadeAlpha(1f, 0f, false);
 					if (timerForAnim > 0.7f)
 					{
 						battery[2].CrossFadeAlpha(1f, 0.1f, false);
@@ -132,6 +137,7 @@ namespace Radio
 					battery[1].gameObject.SetActive(true);
 					battery[0].gameObject.SetActive(true);
 					battery[0].color = Color.white;
+					battery[0].CrossFadeAlpha(1f, 0f, false);
 					if (timerForAnim > 0.7f)
 					{
 						battery[1].CrossFadeAlpha(1f, 0.1f, false);

@@ -4,7 +4,7 @@
  * raises onEnterTargetRadius when the dial point first comes within the target radius.
  * EnableRadio, SetOutOfSignal and DisableRadio switch between tuning, no-signal and off. They
  * toggle RadioInput and the Display animations, and they recharge the battery by the time elapsed
- * since the last DisableRadio.
+ * since the last DisableRadio (SetOutOfSignal only when the radio was off).
  */
 using UnityEngine;
 using UnityEngine.Events;
@@ -197,9 +197,10 @@ namespace Radio
 		}
 		public void SetOutOfSignal(bool noise = false)
 		{
-			// Uses the same recharge rule as EnableRadio.
-			var t = Time.time - lastDisabledTime;
-			if (lastDisabledTime < 1)
+			// Uses the same recharge rule as EnableRadio, but only when the radio was off: an enable has
+			// already credited that interval, and time on earns nothing.
+			var t = enabledRadio ? 0f : Time.time - lastDisabledTime;
+			if (lastDisabledTime < 1 && !enabledRadio)
 			{
 				battery = 100;
 			}

@@ -58,8 +58,10 @@ namespace Radio {
                 return;
             }
 
-            if ( cor_SwitchOn != null )
+            if ( cor_SwitchOn != null ) {
                 StopCoroutine( cor_SwitchOn );
+                cor_SwitchOn = null;
+            }
 
             // The pause grows linearly with distance; e.g. range (0.2, 1.2), max 10, distance 5
             // gives 0.2 + 1.0 × 5 / 10 = 0.7 s. It is used only when a new cycle starts.

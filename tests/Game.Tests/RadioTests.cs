@@ -226,11 +226,19 @@ public class RadioTests : LevelTest
         radio.DisableRadio();
         Run(3f);
         radio.EnableRadio(new Vector2(0f, 0f)); // 60 - 30 + 3 s × 6.67 = 50
+        radio.SetOutOfSignal(); // on: no second credit for the same 3 s off
         Run(1.4f);
         Assert.True(battery[1].gameObject.activeSelf);
         Run(0.4f);
         Assert.False(battery[1].gameObject.activeSelf);
         Assert.Equal(Color.red, battery[0].color);
+        Assert.Equal(0f, battery[0].canvasRenderer.GetAlpha()); // the last segment fading out
+        Set(radio, "batterySpeed", 0f);
+        radio.DisableRadio();
+        Run(6f);
+        radio.EnableRadio(new Vector2(0f, 0f)); // 32 + 6 s × 6.67 = 72
+        Run(0.1f);
+        Assert.All(battery.Take(2), b => Assert.Equal(1f, b.canvasRenderer.GetAlpha())); // the top one blinks
     }
 
     [Fact]

@@ -122,7 +122,9 @@ namespace Game.Tests
             LoadRoof();
             for (int i = 0; i < 6000 && Shown != "sms3"; i++) Run(0.02f);
             Assert.Equal("sms3", Shown);
-            Run(9.1f);
+            Set(points, "_rnd_sniper_shot", 0.01f); // every later roll would hit
+            var shown = Enumerable.Range(0, 455).Select(_ => { Engine.Step(0.02f); return Shown; }).ToList();
+            Assert.DoesNotContain("sms3", shown.SkipWhile(s => s != "sms4"));
             Assert.Equal(2, Engine.Logs.Count(l => l == "Scene loaded: Roof"));
             Assert.Equal("Roof", SceneName);
         }
