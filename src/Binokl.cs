@@ -128,6 +128,10 @@ public class Binokl : MonoBehaviour
                 TRG_talib = hit.collider.gameObject.GetComponent<Talib>();
                 TRG_timer += Time.deltaTime;
             }
+            else
+            {
+                TRG_timer = 0;
+            }
         }
         else
         {

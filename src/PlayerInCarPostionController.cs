@@ -64,6 +64,11 @@ public class PlayerInCarPostionController : MonoBehaviour
 	{
 		if (reload == null && !hide)
 		{
+			if (out_play != null)
+			{
+				StopCoroutine(out_play);
+				out_play = null;
+			}
 			hide = true;
 			aim.SetHide(hide);
 			anim_solider.SetHideInHammer(true);

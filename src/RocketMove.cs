@@ -101,6 +101,7 @@ public class RocketMove : MonoBehaviour
 		if (move_rocket != null)
 		{
 			StopCoroutine(move_rocket);
+			coroutineExists = false;
 		}
 		rocket.SetParent(parent_rpg);
 		rocket.localPosition = Vector3.zero;

@@ -204,6 +204,7 @@ public class Talib01Anim : TalibanDamage {
 				StartCoroutine (Getup ());
 			}
 		} else if (bullet <= 0) {
+			playAnim = true;
 			StartCoroutine (Reload ());
 		}
 	}
@@ -230,6 +231,7 @@ public class Talib01Anim : TalibanDamage {
 		}
 		life -= damage;
 		if (life <= 0 && enabled) {
+			StopAllCoroutines ();
 			StartCoroutine (GetuptTwo ());
 			GetComponentInParent<TalibanCarMove> ().TalibDestroy ();
 			animator.SetInteger ("Talib", 3);

@@ -53,6 +53,20 @@ namespace Game.Tests
     
 
         [Fact]
+        public void Crew_KilledWhileReloading_StaysDead()
+        {
+            BuildChase<ManagerLvl5Scene1>("Lvl5Scene1", m => { Set(m, "enemyCars", Waves("Talib01:1")); Set(m, "month", Ui("Month").AddComponent<UnityEngine.UI.Text>()); }, 100);
+            Assert.True(RunUntil(() => Spawned("Talib") != null, 25f));
+            Run(0.1f);
+            var talib = Spawned("Talib").GetComponent<Talib01Anim>();
+            Set(talib, "bullet", 0);
+            talib.RecoveryDefaultState();
+            talib.Damage(50, true);
+            Run(6f);
+            Assert.False(talib.enabled);
+        }
+
+        [Fact]
         public void Rocket_OneInFiveMissesAndRecordsRocket_OtherwiseItDestroysTheHumvee()
         {
             StartChase("RPG:2");
@@ -67,6 +81,9 @@ namespace Game.Tests
 
             rocket.ReloadRocket();
             Random.InitState(0);
+            rocket.GoRocket();
+            Run(0.2f);
+            rocket.ReloadRocket(); // taken back on its way, it can still be fired again
             rocket.GoRocket();
             Run(2f);
             Assert.True(hummerAnimator.IsTriggerSet("BOOM"));

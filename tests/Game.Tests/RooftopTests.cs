@@ -75,6 +75,8 @@ namespace Game.Tests
             Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         }
 
+        int Kills { get { return (int)typeof(Binokl).GetField("_kol_ubityh_talibov", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(binokl); } }
+
         string Shown { get { return binokl.GetComponentInChildren<Text>()?.text; } }
 
         void LoadRoof()
@@ -87,6 +89,7 @@ namespace Game.Tests
         [Fact]
         public void Roof_MessagesThenFiveFightersShotInTheCrossWin()
         {
+            Random.InitState(1); // no sniper's shot comes before the fifth kill
             LoadRoof();
             Run(1f);
             Assert.Equal("sms0", Shown);
@@ -95,7 +98,11 @@ namespace Game.Tests
             Assert.Empty(Object.FindObjectsOfType<Talib>());
             Run(1f);
             Assert.Equal(3, Object.FindObjectsOfType<Talib>().Length);
-            for (int i = 0; i < 600 && Shown != "sms6"; i++) Run(0.02f);
+            // the fighter behind the one just shot is aimed at for the full delay before his turn
+            for (int i = 0; i < 300 && Kills == 0; i++) Run(0.02f);
+            Run(1.8f);
+            Assert.Equal(1, Kills);
+            for (int i = 0; i < 1000 && Shown != "sms6"; i++) Run(0.02f);
             Assert.Equal("sms6", Shown);
             Assert.Equal("Roof", SceneName);
             Run(4.3f);

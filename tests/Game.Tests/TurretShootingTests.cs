@@ -43,6 +43,10 @@ namespace Game.Tests
             Run(1.5f);
             Fire(1);
             Assert.Equal(7, Shots);
+            Tap(KeyCode.Space); Tap(KeyCode.Space); Tap(KeyCode.Space); // down, up, and down again before he is up
+            Run(1.5f);
+            Fire(1);
+            Assert.Equal(7, Shots);
             Assert.Empty(Engine.Exceptions);
         }
 
