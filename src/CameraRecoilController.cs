@@ -38,10 +38,10 @@ public class CameraRecoilController : MonoBehaviour
         if(isRecoil)
         {
             // Moves 20% of the remaining gap each frame: a 5-unit kick leaves 4, 3.2, 2.56 and so
-            // on, dropping under 1 unit after eight frames.
+            // on, dropping under 0.01 units after twenty-eight frames.
             transform.position = Vector3.Lerp(transform.position, tPos, 0.2f);
             
-            if(Vector2.Distance(transform.position, tPos) < 1)
+            if(Vector2.Distance(transform.position, tPos) < 0.01f)
             {
                 isRecoil = false;
             }

@@ -44,13 +44,15 @@ public class TalibDriverAnim : TalibanDamage {
 		}
 		managedChaseScene.RecoveryDriverTimer ();
 		life -= damage;
-		if (life <= 0) {
+		if (life <= 0 && enabled) {
 			if (DorvoTec.CoreManager.platformClient != null) {
 				DorvoTec.CoreManager.platformClient.Achieve ("deadeye");
 			}
 			GetComponentInParent<TalibanCarMove> ().DriverDestroy ();
 			animator.SetInteger ("Vodila", UnityEngine.Random.Range(-2, 0));
 			animator.SetLayerWeight (0, 0);
+			StopAllCoroutines ();
+			enabled = false;
 		}
 	}
 

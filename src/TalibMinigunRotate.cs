@@ -101,7 +101,7 @@ public class TalibMinigunRotate : MonoBehaviour
     public void Resume()
     {
         speed_rotate = Random.Range(min_speed, max_speed);
-        next_angle = Random.Range(min_angle, max_angle) - (Random.Range(0, 2) > 0 ? curent_y : -curent_y);
+        next_angle = curent_y + Random.Range(min_angle, max_angle) * (Random.Range(0, 2) > 0 ? -1 : 1);
         if (curent_y - max_angle > next_angle)
         {
             next_angle = curent_y - max_angle;

@@ -25,6 +25,7 @@ public class effect_blood : MonoBehaviour
         transform.localScale += new Vector3(scale / 2, scale / 2, scale);
         if (time / life_time > 1)
         {
+            Destroy(gameObject.GetComponent<MeshRenderer>().material);
             Destroy(gameObject);
         }
     }
