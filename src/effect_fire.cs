@@ -36,6 +36,7 @@ public class effect_fire : MonoBehaviour
         {
             if (!deactivateOnEnd)
             {
+                Destroy(gameObject.GetComponent<MeshRenderer>().material);
                 Destroy(gameObject);
             }
             else
