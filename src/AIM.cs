@@ -45,7 +45,7 @@ public class AIM : MonoBehaviour {
     private AudioSource audioSource;
 
     private int maxBulletCount = 20;
-    private bool fire = true;
+    private bool fireHeld = true;
     private float timer = 1;
 
     public void SetHide(bool h)
@@ -125,12 +125,12 @@ public class AIM : MonoBehaviour {
 
     public void SetFireOn()
     {
-        fire = false;
+        fireHeld = false;
     }
 
     public void OffFire()
     {
-        fire = true;
+        fireHeld = true;
     }
 
     public void BlockFire()
@@ -245,7 +245,7 @@ public class AIM : MonoBehaviour {
     {
         SetCursorPosition();
 
-        if (fire)
+        if (fireHeld)
             return;
 
         if (timer > 0)
