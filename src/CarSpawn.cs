@@ -7,8 +7,8 @@ public class CarSpawn : MonoBehaviour
 
     public void SpawnCar(GameObject talibType)
     {
-        var ttf = Instantiate(car, transform.position, transform.rotation).GetComponent<SpawnTaliban>();
-        ttf.Spawn(talibType);
+        var spawnTaliban = Instantiate(car, transform.position, transform.rotation).GetComponent<SpawnTaliban>();
+        spawnTaliban.Spawn(talibType);
     }
 
 
