@@ -7,8 +7,7 @@ public class AnimatorHelperLvl10Car : MonoBehaviour
 
 	public void StopParticles()
 	{
-		ParticleSystem[] array = particles;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in particles)
 		{
 			particleSystem.Stop();
 		}

@@ -9,8 +9,7 @@ public static class ColorExtensions
     public static string ToHex(this Color color)
     {
         Color32 myColor32 = color;
-        string hex = myColor32.r.ToString("X2") + myColor32.g.ToString("X2") + myColor32.b.ToString("X2");
-        return hex;
+        return myColor32.r.ToString("X2") + myColor32.g.ToString("X2") + myColor32.b.ToString("X2");
     }
 
     /// <summary>

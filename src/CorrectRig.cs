@@ -85,14 +85,12 @@ public class CorrectRig : MonoBehaviour
                 x2 = Mathf.SmoothDamp(x2, xyz2[0], ref Velocity[3], smoothTime);
                 y2 = Mathf.SmoothDamp(y2, xyz2[1], ref Velocity[4], smoothTime);
                 z2 = Mathf.SmoothDamp(z2, xyz2[2], ref Velocity[5], smoothTime);
-                Quaternion rqqq = Quaternion.Euler(x1, y1, z1);
-                RCollarbone.localRotation = rqqq;
+                RCollarbone.localRotation = Quaternion.Euler(x1, y1, z1);
                 // The left collarbone is optional; the right collarbone and right forearm must be
                 // assigned, and every xyz array needs at least three entries.
                 if (LCollarbone != null)
                 {
-                    Quaternion lqqq = Quaternion.Euler(x2, y2, z2);
-                    LCollarbone.localRotation = lqqq;
+                    LCollarbone.localRotation = Quaternion.Euler(x2, y2, z2);
                 }
             }
             xyz3[0] = 14.38f;
@@ -103,8 +101,7 @@ public class CorrectRig : MonoBehaviour
             y3 = Mathf.SmoothDamp(y3, xyz3[1], ref Velocity[7], smoothTime);
             z3 = Mathf.SmoothDamp(z3, xyz3[2], ref Velocity[8], smoothTime);
             // The forearm gets the fixed angles directly each frame, not a smoothed value.
-            Quaternion qqq = Quaternion.Euler(xyz3[0], xyz3[1], xyz3[2]);
-            RForeArm.localRotation = qqq;
+            RForeArm.localRotation = Quaternion.Euler(xyz3[0], xyz3[1], xyz3[2]);
         }
     }
 }
