@@ -83,8 +83,8 @@ public class HPindicatorAndDie : MonoBehaviour
 		if (toHammer || inHammer)
 		{
 			aSource.PlayOneShot(carDamage[Random.Range(0, carDamage.Length)]);
-			hpHammer = Mathf.Clamp(hpHammer - (float)damagePower, 0f, maxHpHammer);
-			hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+			hpHammer = Mathf.Clamp(hpHammer - damagePower, 0f, maxHpHammer);
+			hpImgHummer.fillAmount = hpHammer / maxHpHammer;
 			if (hpImgHummer.fillAmount < 0.2f)
 			{
 				carDamageParticles.Play();
@@ -106,8 +106,8 @@ public class HPindicatorAndDie : MonoBehaviour
 			gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			Object.Destroy(gameObject, 2f);
 			damageBloodAnimator.SetTrigger("Damage");
-			hp = Mathf.Clamp(hp - (float)damagePower * 1.5f, 0f, maxHpPlayer);
-			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			hp = Mathf.Clamp(hp - damagePower * 1.5f, 0f, maxHpPlayer);
+			hpImg.fillAmount = hp / maxHpPlayer;
 			if (hp == 0f)
 			{
 				animSolider.SetDead(true);
@@ -125,8 +125,8 @@ public class HPindicatorAndDie : MonoBehaviour
 		hpImgIcon.CrossFadeColor((!hide) ? Color.white : hideColor, 0.3f, ignoreTimeScale: true, useAlpha: true);
 		hpImg.transform.localScale = ((!hide) ? Vector3.one : new Vector3(0.9f, 0.9f));
 		hpImgHummer.transform.localScale = ((!hide) ? Vector3.one : new Vector3(1.1f, 1.1f));
-		hpImg.fillAmount = hp / (float)maxHpPlayer;
-		hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+		hpImg.fillAmount = hp / maxHpPlayer;
+		hpImgHummer.fillAmount = hpHammer / maxHpHammer;
 	}
 
 	private IEnumerator IErecoveryIndicator()
@@ -135,7 +135,7 @@ public class HPindicatorAndDie : MonoBehaviour
 		{
 			float num = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
 			hp = Mathf.Clamp(hp + num, 0f, maxHpPlayer);
-			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			hpImg.fillAmount = hp / maxHpPlayer;
 			yield return new WaitForEndOfFrame();
 		}
 	}
