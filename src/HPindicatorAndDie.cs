@@ -99,12 +99,12 @@ public class HPindicatorAndDie : MonoBehaviour
 		else
 		{
 			aSource.PlayOneShot(playerDamage);
-			GameObject gameObject = Object.Instantiate(bloods[Random.Range(0, bloods.Length)]);
-			gameObject.transform.SetParent(animSolider.transform);
-			gameObject.transform.localPosition = new Vector3(0.03f, 0.2f, 0f);
-			gameObject.transform.localRotation = Quaternion.Euler(0f, Random.Range(180, 360), 0f);
-			gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			Object.Destroy(gameObject, 2f);
+			GameObject blood = Object.Instantiate(bloods[Random.Range(0, bloods.Length)]);
+			blood.transform.SetParent(animSolider.transform);
+			blood.transform.localPosition = new Vector3(0.03f, 0.2f, 0f);
+			blood.transform.localRotation = Quaternion.Euler(0f, Random.Range(180, 360), 0f);
+			blood.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			Object.Destroy(blood, 2f);
 			damageBloodAnimator.SetTrigger("Damage");
 			hp = Mathf.Clamp(hp - damagePower * 1.5f, 0f, maxHpPlayer);
 			hpImg.fillAmount = hp / maxHpPlayer;
@@ -133,8 +133,8 @@ public class HPindicatorAndDie : MonoBehaviour
 	{
 		while (true)
 		{
-			float num = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
-			hp = Mathf.Clamp(hp + num, 0f, maxHpPlayer);
+			float recoveryStep = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
+			hp = Mathf.Clamp(hp + recoveryStep, 0f, maxHpPlayer);
 			hpImg.fillAmount = hp / maxHpPlayer;
 			yield return new WaitForEndOfFrame();
 		}
