@@ -50,8 +50,7 @@ public class DoorController : MonoBehaviour
 
         // Plays through whichever AudioSource FindObjectOfType returns first, which need not be on
         // this door.
-        var es = FindObjectOfType<AudioSource>();
-        es.PlayOneShot(openSound);
+        FindObjectOfType<AudioSource>().PlayOneShot(openSound);
 
         // The result is used without a check, so this throws if no ManagerLvlBase is active.
         FindObjectOfType<ManagerLvlBase>().EventAdd(openEvent);

@@ -11,8 +11,7 @@ public class HammerSparks : MonoBehaviour
         {
             GameObject gm = Instantiate(spark);
             gm.transform.SetParent(transform);
-            Vector3 vec = new Vector3(angle * 6, 80, -18f);
-            gm.transform.localPosition = vec;
+            gm.transform.localPosition = new Vector3(angle * 6, 80, -18f);
         }        
     }
 
