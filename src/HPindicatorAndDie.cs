@@ -83,8 +83,8 @@ public class HPindicatorAndDie : MonoBehaviour
 		if (toHammer || inHammer)
 		{
 			aSource.PlayOneShot(carDamage[Random.Range(0, carDamage.Length)]);
-			hpHammer = Mathf.Clamp(hpHammer - (float)damagePower, 0f, maxHpHammer);
-			hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+			hpHammer = Mathf.Clamp(hpHammer - damagePower, 0f, maxHpHammer);
+			hpImgHummer.fillAmount = hpHammer / maxHpHammer;
 			if (hpImgHummer.fillAmount < 0.2f)
 			{
 				carDamageParticles.Play();
@@ -99,15 +99,15 @@ public class HPindicatorAndDie : MonoBehaviour
 		else
 		{
 			aSource.PlayOneShot(playerDamage);
-			GameObject gameObject = Object.Instantiate(bloods[Random.Range(0, bloods.Length)]);
-			gameObject.transform.SetParent(animSolider.transform);
-			gameObject.transform.localPosition = new Vector3(0.03f, 0.2f, 0f);
-			gameObject.transform.localRotation = Quaternion.Euler(0f, Random.Range(180, 360), 0f);
-			gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-			Object.Destroy(gameObject, 2f);
+			GameObject blood = Object.Instantiate(bloods[Random.Range(0, bloods.Length)]);
+			blood.transform.SetParent(animSolider.transform);
+			blood.transform.localPosition = new Vector3(0.03f, 0.2f, 0f);
+			blood.transform.localRotation = Quaternion.Euler(0f, Random.Range(180, 360), 0f);
+			blood.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			Object.Destroy(blood, 2f);
 			damageBloodAnimator.SetTrigger("Damage");
-			hp = Mathf.Clamp(hp - (float)damagePower * 1.5f, 0f, maxHpPlayer);
-			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			hp = Mathf.Clamp(hp - damagePower * 1.5f, 0f, maxHpPlayer);
+			hpImg.fillAmount = hp / maxHpPlayer;
 			if (hp == 0f)
 			{
 				animSolider.SetDead(true);
@@ -125,17 +125,17 @@ public class HPindicatorAndDie : MonoBehaviour
 		hpImgIcon.CrossFadeColor((!hide) ? Color.white : hideColor, 0.3f, ignoreTimeScale: true, useAlpha: true);
 		hpImg.transform.localScale = ((!hide) ? Vector3.one : new Vector3(0.9f, 0.9f));
 		hpImgHummer.transform.localScale = ((!hide) ? Vector3.one : new Vector3(1.1f, 1.1f));
-		hpImg.fillAmount = hp / (float)maxHpPlayer;
-		hpImgHummer.fillAmount = hpHammer / (float)maxHpHammer;
+		hpImg.fillAmount = hp / maxHpPlayer;
+		hpImgHummer.fillAmount = hpHammer / maxHpHammer;
 	}
 
 	private IEnumerator IErecoveryIndicator()
 	{
 		while (true)
 		{
-			float num = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
-			hp = Mathf.Clamp(hp + num, 0f, maxHpPlayer);
-			hpImg.fillAmount = hp / (float)maxHpPlayer;
+			float recoveryStep = ((!inHammer) ? (speedRecovery * 0.9f) : (speedRecovery * 7f));
+			hp = Mathf.Clamp(hp + recoveryStep, 0f, maxHpPlayer);
+			hpImg.fillAmount = hp / maxHpPlayer;
 			yield return new WaitForEndOfFrame();
 		}
 	}
