@@ -17,13 +17,13 @@ public class OverlapHider : MonoBehaviour
         OverlapObject rayOverlapObject = null;
         if (Physics.Raycast(pos, ray_dir, out RaycastHit hit))
         {
-           OverlapObject tmp = hit.transform.GetComponent<OverlapObject>();
-            if(tmp != null && !m_CurrentOverlaps.Contains(tmp))
+           OverlapObject hitOverlapObject = hit.transform.GetComponent<OverlapObject>();
+            if(hitOverlapObject != null && !m_CurrentOverlaps.Contains(hitOverlapObject))
             {
-                tmp.Hide(m_HideTime);
-                m_CurrentOverlaps.Add(tmp);
+                hitOverlapObject.Hide(m_HideTime);
+                m_CurrentOverlaps.Add(hitOverlapObject);
             }
-            rayOverlapObject = tmp;
+            rayOverlapObject = hitOverlapObject;
         }
 
         for(int i = 0; i < m_CurrentOverlaps.Count; i++)
