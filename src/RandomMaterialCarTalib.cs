@@ -10,17 +10,17 @@ public class RandomMaterialCarTalib : MonoBehaviour
 	void Start()
 	{
 		print("start skin");
-		int rand_v = 0;
+		int procent_sum = 0;
 		foreach (var pr in procent)
 		{
-			rand_v += pr;
+			procent_sum += pr;
 		}
-		int rand = Random.Range(0, rand_v);
-		rand_v = 0;
+		int rand = Random.Range(0, procent_sum);
+		procent_sum = 0;
 		for (int i = 0; i < procent.Length; i++)
 		{
-			rand_v += procent[i];
-			if (rand < rand_v)
+			procent_sum += procent[i];
+			if (rand < procent_sum)
 			{
 				GameObject buff = transform.Find("FRWhiB").gameObject;
 				buff.GetComponent<MeshRenderer>().material = random_material[i];
