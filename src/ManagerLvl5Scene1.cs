@@ -196,8 +196,7 @@ public class ManagerLvl5Scene1 : ManagedChaseScene
 	private IEnumerator EndSceneSuccessfully()
 	{
 		yield return new WaitForSeconds(6f);
-		string[] array = chaseSubtitleses.end_subtitle_firstdcene;
-		foreach (string text in array)
+		foreach (string text in chaseSubtitleses.end_subtitle_firstdcene)
 		{
 			tableSubtitle.SetText(text);
 			string audioFileName = text.Replace("Subtitles/", string.Empty).Replace('/', '_');
