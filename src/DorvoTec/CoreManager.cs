@@ -174,10 +174,10 @@ namespace DorvoTec {
 		public static void ReadSave() {
 			string prof = PlayerPrefs.GetString (prefsKey, "null");
 			if (!prof.Equals ("null")) {
-				Profile th = JsonUtility.FromJson<Profile>(prof);
-				if (th != null) {
+				Profile loaded = JsonUtility.FromJson<Profile>(prof);
+				if (loaded != null) {
 					Debug.Log ("CoreManager: reading save: " + prof);
-					profile = th;
+					profile = loaded;
 
 					if (onProfileUpdate != null)
 						onProfileUpdate ();
