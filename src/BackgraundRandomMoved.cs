@@ -52,17 +52,17 @@ public class BackgraundRandomMoved : MonoBehaviour
         //определяем точку Y
         float point_y = Random.Range(spawn_point_minY[layer], spawn_point_maxY[layer]);
         //Инсцталируем наши объекты в сцену
-        GameObject game0bject = Instantiate(obj[layer],new Vector3(spawn_point_x[layer],point_y,point_y), Quaternion.identity);
+        GameObject movedObject = Instantiate(obj[layer],new Vector3(spawn_point_x[layer],point_y,point_y), Quaternion.identity);
 
         // Если объект достигнит заданую точку то удаляем другое Двигаем в обратную сторону по Х
-        while (game0bject.transform.position.x < delet_point)
+        while (movedObject.transform.position.x < delet_point)
         {
-            Vector3 pos = game0bject.transform.position;
+            Vector3 pos = movedObject.transform.position;
             pos.x += speed[layer] * Time.deltaTime;
-            game0bject.transform.position = pos;
+            movedObject.transform.position = pos;
             yield return null;
         }
 
-        Destroy(game0bject);
+        Destroy(movedObject);
     }
 }

@@ -63,7 +63,7 @@ public class IndoorEffectsHandler : MonoBehaviour
     private void Start()
     {
         // Replaces the serialized list with every active SpriteRenderer found at Start, minus
-        // those on layer 17. Sprites created later are not faded.
+        // those on the interior layer. Sprites created later are not faded.
         fadingSprites = GetFadeSprites();
 
         fadeColor = new Color(0.17f, 0.17f, 0.17f);
@@ -94,7 +94,7 @@ public class IndoorEffectsHandler : MonoBehaviour
     private SpriteRenderer[] GetFadeSprites()
     {
         var res = FindObjectsOfType<SpriteRenderer>().ToList();
-        res.RemoveAll(sprite => sprite.gameObject.layer == 17);
+        res.RemoveAll(sprite => sprite.gameObject.layer == Constants.LAYER_INTERIOR);
 
         return res.ToArray();
     }
