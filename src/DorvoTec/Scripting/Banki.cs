@@ -25,7 +25,7 @@ public class Banki : MonoBehaviour
     public void Otskok(GameObject Trg_obj)
     {
 
-        GameObject Otskok_obj = (GameObject)Instantiate(Dyrka_obj);
+        GameObject Otskok_obj = Instantiate(Dyrka_obj);
         Otskok_obj.transform.position = Trg_obj.transform.position;
 
 

@@ -122,7 +122,7 @@ namespace DorvoTec.Scripting {
                 {
 
 
-                    GameObject hole_obj = (GameObject)Instantiate(hole);
+                    GameObject hole_obj = Instantiate(hole);
                     hole_obj.transform.position = hit.point;
                     _amp_speed = 8;
                 }
