@@ -33,9 +33,9 @@ namespace DorvoTec.Scripting
 				}
 				if (background_layer[i].background_obj[0].localPosition.x > background_layer[i].end_point)
 				{
-					int num = background_layer[i].background_obj.Length - 1;
-					Transform transform = background_layer[i].background_obj[num];
-					for (int k = num; k >= 0; k--)
+					int lastIndex = background_layer[i].background_obj.Length - 1;
+					Transform lastObj = background_layer[i].background_obj[lastIndex];
+					for (int k = lastIndex; k >= 0; k--)
 					{
 						if (k > 0)
 						{
@@ -43,7 +43,7 @@ namespace DorvoTec.Scripting
 						}
 						else
 						{
-							background_layer[i].background_obj[k] = transform;
+							background_layer[i].background_obj[k] = lastObj;
 							localPosition = background_layer[i].background_obj[1].localPosition;
 							localPosition.x -= background_layer[i].distance;
 							background_layer[i].background_obj[k].localPosition = localPosition;
