@@ -12,13 +12,13 @@ namespace DorvoTec.Scripting
     public class CarMoved
     {
         private Rigidbody rigid;
-        private ManagerLvlBase managed;
+        private ManagerLvlBase manager;
         private WheelsRotate wheels;
 
         public CarMoved(GameObject obj)
         {
             rigid = obj.GetComponent<Rigidbody>();
-            managed = obj.GetComponent<ManagerLvlBase>();
+            manager = obj.GetComponent<ManagerLvlBase>();
             wheels = obj.GetComponent<WheelsRotate>();
 
         }
@@ -57,8 +57,8 @@ namespace DorvoTec.Scripting
                 }
             }           
             // Next step
-            if (managed != null)
-                managed.EventAdd(next_event);
+            if (manager != null)
+                manager.EventAdd(next_event);
         }
 
 
