@@ -61,9 +61,9 @@ public override void EventAdd(int id)
         case 1: // Пекло почалось))
             StartCoroutine(hv.ShowDialog(-1, sub.scene1_first, 0, 0f));
             StartCoroutine(hv.OpenFon(-1));
-            foreach (var tmpsolider in soliders)
+            foreach (var soldier in soliders)
             {
-                tmpsolider.GoNextPosition();
+                soldier.GoNextPosition();
             }
 
             break;
@@ -76,9 +76,9 @@ public override void EventAdd(int id)
 
             break;
         case 3: // Отправил других солдат на позиции
-            foreach (var tmpsolider in soliders)
+            foreach (var soldier in soliders)
             {
-                tmpsolider.GoNextPosition();
+                soldier.GoNextPosition();
             }
 
             leftWallScene.transform.localPosition = leftWallPosition; //Переносим декор забитый в стену чуть левее, чтобы Джо мог пройти
