@@ -308,7 +308,7 @@ namespace DorvoTec.Scripting
             }
         }
 
-        public System.Collections.IEnumerator OpenFonDelayed(int i, float delay)
+        public System.Collections.IEnumerator OpenFonDelayed(int idEvent, float delay)
         {
             yield return new WaitForSeconds(delay);
             if (panel_black != null)
@@ -328,7 +328,7 @@ namespace DorvoTec.Scripting
                 }
                 if (manager != null)
                 {
-                    manager.EventAdd(i);
+                    manager.EventAdd(idEvent);
                 }
             }
         }
