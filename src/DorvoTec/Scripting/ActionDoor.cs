@@ -340,8 +340,7 @@ namespace DorvoTec.Scripting
 			isExecutingNow = false;
 			// Sets the exact end scale, because the last loop frame is computed while z is still
 			// above pos_out_door and col is below 1.
-			float scale = scale_out_door;
-			heroTransform.localScale = scale * Vector3.one;
+			heroTransform.localScale = scale_out_door * Vector3.one;
 			in_door = true;
 			enabled = playerInside;
 			autoMovement.SetAutoMovement(on: false);
