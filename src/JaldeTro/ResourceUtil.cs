@@ -27,8 +27,7 @@ namespace JaldeTro
 
 		public static Shader LoadShader(string shaderResource)
 		{
-			Shader shader = Resources.Load(shaderResource, typeof(Shader)) as Shader;
-			return shader;
+			return Resources.Load(shaderResource, typeof(Shader)) as Shader;
 		}
 
 		public static bool CheckShader(Shader shader)
