@@ -21,9 +21,9 @@ public class StairsTrigger : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             other.GetComponent<MovementController>().SetOnStairs(false, isRightToLeft);
-            foreach (var objectForDeactivate in objectsForActivate)
+            foreach (var objectForActivate in objectsForActivate)
             {
-                objectForDeactivate.SetActive(true);
+                objectForActivate.SetActive(true);
             }
             foreach (var objectForDeactivate in objectsForDeactivate)
             {
