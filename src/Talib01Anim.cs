@@ -117,10 +117,10 @@ public class Talib01Anim : TalibanDamage {
 		if (playerHp == null) {
 			return;
 		}
-		int msg = UnityEngine.Random.Range (0, 8);
-		if (msg == 7) {
+		int hitRoll = UnityEngine.Random.Range (0, 8);
+		if (hitRoll == 7) {
 			playerHp.Damage (9);
-		} else if (msg > 3) {
+		} else if (hitRoll > 3) {
 			playerHp.Damage (5, true);
 			hammer_sparks.SparksFury (UnityEngine.Random.Range (90, 270));
 		}
