@@ -20,24 +20,24 @@ public class SoundFootstepsController : MonoBehaviour
 
     private void Step()
     {
-        int temp;
+        int clipIndex;
         do {
-            temp = Random.Range(0, footstepsClips.Length);
-        } while (temp == previousStepPointer && footstepsClips.Length > 1);
-        previousStepPointer = temp;
-        audioSource.PlayOneShot(footstepsClips[temp], stepsVolume * 0.7f);
+            clipIndex = Random.Range(0, footstepsClips.Length);
+        } while (clipIndex == previousStepPointer && footstepsClips.Length > 1);
+        previousStepPointer = clipIndex;
+        audioSource.PlayOneShot(footstepsClips[clipIndex], stepsVolume * 0.7f);
         Outfit();
 
     }
 
     private void StepStair()
     {
-        int temp;
+        int clipIndex;
         do {
-            temp = Random.Range(0, footstepsStairsClips.Length);
-        } while (temp == previousStepPointer && footstepsStairsClips.Length > 1);
-        previousStepPointer = temp;
-        audioSource.PlayOneShot(footstepsStairsClips[temp], stepsVolume * 0.7f);
+            clipIndex = Random.Range(0, footstepsStairsClips.Length);
+        } while (clipIndex == previousStepPointer && footstepsStairsClips.Length > 1);
+        previousStepPointer = clipIndex;
+        audioSource.PlayOneShot(footstepsStairsClips[clipIndex], stepsVolume * 0.7f);
         Outfit();
     }
 
@@ -46,11 +46,11 @@ public class SoundFootstepsController : MonoBehaviour
         if(outfit == null || outfit.Length == 0) {
             return;
         }
-        int temp;
+        int clipIndex;
         do {
-            temp = Random.Range(0, outfit.Length);
-        } while (temp == previousOutfitPointer && outfit.Length > 1);
-        previousOutfitPointer = temp;
-        audioSource.PlayOneShot(outfit[temp], stepsVolume * 0.7f);
+            clipIndex = Random.Range(0, outfit.Length);
+        } while (clipIndex == previousOutfitPointer && outfit.Length > 1);
+        previousOutfitPointer = clipIndex;
+        audioSource.PlayOneShot(outfit[clipIndex], stepsVolume * 0.7f);
     }
 }
