@@ -154,7 +154,7 @@ namespace Radio
 			if (!prevFrameIsInTargetRadius && isInTargetRadius)
 			onEnterTargetRadius.Invoke();
 		}
-		public void EnableRadio(Vector2 vector2)
+		public void EnableRadio(Vector2 newTarget)
 		{
 			var t = Time.time - lastDisabledTime;
 			// lastDisabledTime stays 0 until DisableRadio runs, so a first enable charges fully.
@@ -171,7 +171,7 @@ namespace Radio
 
 			radioIndicator.Reset();
 			isCutscene = false;
-			target = vector2;
+			target = newTarget;
 			enabledRadio = true;
 			radioInput.enabled = true;
 			radioDisplay.SetSignal(true);
@@ -229,9 +229,9 @@ namespace Radio
 		{
 			radioInput.enabled = false;
 		}
-		public void SetTarget(Vector2 vector2)
+		public void SetTarget(Vector2 newTarget)
 		{
-			target = vector2;
+			target = newTarget;
 		}
 	}
 }
