@@ -14,7 +14,7 @@ public class TitresTrigger : MonoBehaviour
 	{
 		if (other.CompareTag("Hero"))
 		{
-			animator.SetTrigger("Show");
+			animator.SetTrigger(ANIM_SHOW_TRIGGER);
 			if (oneShot)
 			{
 				Object.Destroy(base.gameObject);
