@@ -63,7 +63,7 @@ public class Window_Car : MonoBehaviour
         if(damage > level_damage_array[level_damage,0])
         {
             level_damage++;
-            if(level_damage == 4)
+            if(level_damage == max_level_damage)
             {
                 Destroy(window.gameObject);
                 driver_anim.OnShoot();
