@@ -111,7 +111,7 @@ public class Talib01Anim : TalibanDamage {
 	}
 	public void Fire() {
 		fireSound.Ak();
-		GameObject bang = Instantiate (bang_fire, weapon_aim.position, weapon_aim.rotation) as GameObject;
+		GameObject bang = Instantiate (bang_fire, weapon_aim.position, weapon_aim.rotation);
 		bang.GetComponent<effect_fire> ().SetScale (600);
 		bang.transform.SetParent (weapon_aim);
 		if (playerHp == null) {

@@ -89,7 +89,7 @@ public class TalibDriverAnim : TalibanDamage {
 		if (animator.GetInteger ("Vodila") < 0) {
 			return;
 		}
-		GameObject bang = Instantiate (fire_shoot_effect, aim.position, aim.rotation) as GameObject;
+		GameObject bang = Instantiate (fire_shoot_effect, aim.position, aim.rotation);
 		bang.GetComponent<effect_fire> ().SetScale (400);
 		bang.transform.SetParent (aim);
 		current_bullet--;
