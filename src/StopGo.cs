@@ -13,7 +13,6 @@ public class StopGo : MonoBehaviour
     private void Start()
     {
         animator = GetComponent<Animator>();
-        Transform Player_t = GetComponent<Transform>();
     }
 
     public void Stop()
