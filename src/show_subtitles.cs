@@ -108,7 +108,7 @@ public class show_subtitles : MonoBehaviour
 		cur_pos.y = pos_y_line2 - down_line;
 		transform_line2.anchoredPosition = cur_pos;
 
-		var a = text_line2.canvasRenderer.GetAlpha();
+		var alpha = text_line2.canvasRenderer.GetAlpha();
 		while (cur_pos.y < pos_y_line2)
 		{
 
@@ -120,15 +120,15 @@ public class show_subtitles : MonoBehaviour
 
 			transform_line2.anchoredPosition = cur_pos;
 
-			a = 1 - (0.2f - (pos_y_line2 - cur_pos.y) / down_line * 0.2f);
+			alpha = 1 - (0.2f - (pos_y_line2 - cur_pos.y) / down_line * 0.2f);
 
-			text_line2.canvasRenderer.SetAlpha(a);
+			text_line2.canvasRenderer.SetAlpha(alpha);
 
 			yield return null;
 		}
-		a = 0.8f;
+		alpha = 0.8f;
 
-		text_line2.canvasRenderer.SetAlpha(a);
+		text_line2.canvasRenderer.SetAlpha(alpha);
 
 		time_show_line1 = phrase_save.Length * show_char;
 		if (time_show_line1 < min_time_phrase)
@@ -144,9 +144,9 @@ public class show_subtitles : MonoBehaviour
 		}
 		up_line = StartCoroutine(UpLine1());
 
-		a = text_line2.canvasRenderer.GetAlpha();
+		alpha = text_line2.canvasRenderer.GetAlpha();
 
-		var curent_a = a;
+		var curent_a = alpha;
 		while (time_show_line2 > 0)
 		{
 			time_show_line2 -= Time.deltaTime;
@@ -157,8 +157,8 @@ public class show_subtitles : MonoBehaviour
 				{
 					time_show_line2 = 0;
 				}
-				a = curent_a * (time_show_line2 / 0.8f);
-				text_line2.canvasRenderer.SetAlpha(a);
+				alpha = curent_a * (time_show_line2 / 0.8f);
+				text_line2.canvasRenderer.SetAlpha(alpha);
 			}
 
 
@@ -171,29 +171,29 @@ public class show_subtitles : MonoBehaviour
 
 	IEnumerator UpLine1()
 	{
-		float a = 0f;
-		text_line1.canvasRenderer.SetAlpha(a);
+		float alpha = 0f;
+		text_line1.canvasRenderer.SetAlpha(alpha);
 		var timer = appearance_line1;
 		while (timer > 0)
 		{
 			timer -= Time.deltaTime;
 
-			a = 1 - timer / appearance_line1;
-			if (a > 1f)
+			alpha = 1 - timer / appearance_line1;
+			if (alpha > 1f)
 			{
-				a = 1f;
+				alpha = 1f;
 			}
-			text_line1.canvasRenderer.SetAlpha(a);
+			text_line1.canvasRenderer.SetAlpha(alpha);
 			yield return null;
 		}
-		a = 1;
-		text_line1.canvasRenderer.SetAlpha(a);
+		alpha = 1;
+		text_line1.canvasRenderer.SetAlpha(alpha);
 		up_line = null;
 	}
 
 	IEnumerator HideText1()
 	{
-		var a = text_line1.canvasRenderer.GetAlpha();
+		var alpha = text_line1.canvasRenderer.GetAlpha();
 		while (time_show_line1 > 0)
 		{
 			time_show_line1 -= Time.deltaTime;
@@ -204,8 +204,8 @@ public class show_subtitles : MonoBehaviour
 				{
 					time_show_line1 = 0;
 				}
-				a = time_show_line1 / 0.8f;
-				text_line1.canvasRenderer.SetAlpha(a);
+				alpha = time_show_line1 / 0.8f;
+				text_line1.canvasRenderer.SetAlpha(alpha);
 			}
 
 
