@@ -9,7 +9,7 @@ public class Speaker : MonoBehaviour
     
     private Animator animator;
 
-    private string n;
+    private string localizedName;
 
     void Start()
     {
@@ -18,10 +18,10 @@ public class Speaker : MonoBehaviour
 
     public string GetName()
     {
-        if (string.IsNullOrEmpty(n)) {
-            n = ScriptLocalization.Get("Speakers/" + speakerName);
+        if (string.IsNullOrEmpty(localizedName)) {
+            localizedName = ScriptLocalization.Get("Speakers/" + speakerName);
         }
-        return n;
+        return localizedName;
     }
 
     public void Speak(float time)
