@@ -25,12 +25,12 @@ public class TalibanRPGanim : TalibanDamage {
 		enabled = true;
 		transform.localRotation = Quaternion.Euler(0,0,0);
 		animator = GetComponent<Animator> ();
-		GameObject game_fo = GameObject.Find ("Father");
-		if (game_fo != null) {
+		GameObject father = GameObject.Find ("Father");
+		if (father != null) {
 			aim_fire = GameObject.Find ("Father").transform;
 		}
 		timer_shoot = UnityEngine.Random.Range (minTimeShoot, maxTimeShoot);
-		if (game_fo != null)
+		if (father != null)
 			anim_solider = GameObject.Find ("Father").GetComponent<AnimSolider> ();
 	}
 
