@@ -111,16 +111,16 @@ public class Talib01Anim : TalibanDamage {
 	}
 	public void Fire() {
 		fireSound.Ak();
-		GameObject bang = Instantiate (bang_fire, weapon_aim.position, weapon_aim.rotation) as GameObject;
+		GameObject bang = Instantiate (bang_fire, weapon_aim.position, weapon_aim.rotation);
 		bang.GetComponent<effect_fire> ().SetScale (600);
 		bang.transform.SetParent (weapon_aim);
 		if (playerHp == null) {
 			return;
 		}
-		int msg = UnityEngine.Random.Range (0, 8);
-		if (msg == 7) {
+		int hitRoll = UnityEngine.Random.Range (0, 8);
+		if (hitRoll == 7) {
 			playerHp.Damage (9);
-		} else if (msg > 3) {
+		} else if (hitRoll > 3) {
 			playerHp.Damage (5, true);
 			hammer_sparks.SparksFury (UnityEngine.Random.Range (90, 270));
 		}
