@@ -6,7 +6,7 @@ public class Pillar : MonoBehaviour
 
     private float current_x;
     private Vector3 pos;
-    private float angle = 10;
+    private float range = 10;
     // Use this for initialization
     void Start()
     {
@@ -14,11 +14,11 @@ public class Pillar : MonoBehaviour
         pos = transform.position;
         if (pos.x < target.position.x)
         {
-            pos.x = current_x - angle / 5f;
+            pos.x = current_x - range / 5f;
         }
         else
         {
-            pos.x = current_x + angle / 5f;
+            pos.x = current_x + range / 5f;
         }
         transform.position = pos;
     }
@@ -26,7 +26,7 @@ public class Pillar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Mathf.Abs(current_x - target.position.x) < angle)
+        if (Mathf.Abs(current_x - target.position.x) < range)
         {
             pos = transform.position;
             pos.x = current_x + (current_x - target.position.x) / 5f;
