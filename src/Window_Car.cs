@@ -81,23 +81,23 @@ public class Window_Car : MonoBehaviour
 
         Vector3 start_position = window.localPosition;
         Quaternion start_rotation = window.localRotation;
-        float position = 0;
+        float progress = 0;
         do
         {
             yield return null;
-            position += 2 * Time.deltaTime;
-            if(position > 1)
-                position = 1;
+            progress += 2 * Time.deltaTime;
+            if(progress > 1)
+                progress = 1;
             try
             {
-                window.localPosition = Vector3.LerpUnclamped(start_position, damage_array[level_damage, 0], position);
-                window.localRotation = Quaternion.LerpUnclamped(start_rotation, Quaternion.Euler(damage_array[level_damage, 1]), position);
+                window.localPosition = Vector3.LerpUnclamped(start_position, damage_array[level_damage, 0], progress);
+                window.localRotation = Quaternion.LerpUnclamped(start_rotation, Quaternion.Euler(damage_array[level_damage, 1]), progress);
             }
             catch (System.IndexOutOfRangeException)
             {
             }
 
-        } while (position < 1);
+        } while (progress < 1);
         show_damage = null;
     }
 }
